@@ -250,5 +250,10 @@ namespace Box2D.XNA.BoxRush
             settings.pause = 1;
             settings.singleStep = 1;
         }
+
+        static void Main()
+        {
+            new MainGame().Run();
+        }
     }
 }

@@ -6,16 +6,12 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using GameStateManagement;
 
-using BoxRush.Classes.Interface;
 
 using BoxRush.Classes;
-using BoxRush.Classes.Graphics;
-using BoxRush.Classes.GameObjects;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
 

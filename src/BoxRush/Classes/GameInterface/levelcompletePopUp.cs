@@ -2,10 +2,8 @@ using System;
 using GameStateManagement;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 using Box2D.XNA;
 using Microsoft.Xna.Framework;
-using BoxRush.Classes.Helpers;
 using BoxRush.Classes.MenuScreens;
 using Box2D.XNA.BoxRush.Framework;
 

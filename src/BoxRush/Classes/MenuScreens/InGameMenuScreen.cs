@@ -9,8 +9,6 @@ using Microsoft.Xna.Framework.Graphics;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.ScreenManager;
 using BoxRush.Classes.MenuScreens;
-using BoxRush.Classes.Levels;
-using BoxRush.Classes.Scenes;
 using BoxRush.Classes.MenuScreens.DataTables;
 #endregion
 

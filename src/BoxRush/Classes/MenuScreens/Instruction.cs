@@ -30,7 +30,7 @@ namespace BoxRush.Classes.MenuScreens
             b_BackgroundMusic = true;
             // The same texture is used for both states, so the image looks the same whether or not
             // it is selected.
-            m_Background = new MenuEntry("Content/Background/Instructions","Content/Background/Instructions",this);
+            m_Background = new MenuEntry("Content/BackGround/Instructions","Content/BackGround/Instructions",this);
             m_Background.Position = new Vector2(0.0f, 0.0f);
             // Added before the close button so it is drawn underneath it.
             MenuEntries.Add(m_Background);

@@ -89,7 +89,7 @@ namespace BoxRush.Classes.MenuScreens
         public void OnLevelSelected(object sender, EventArgs e)
         {
             b_BackgroundMusic = true;
-            AudioManager.PlaySound("Content/Sounds/Click");
+            AudioManager.PlaySound("Content/Sound/click");
             
             MenuEntry l_pMenu = (MenuEntry)sender;
             Level = (int)l_pMenu.Tag + 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
@@ -11,6 +12,8 @@ using Box2D.XNA.BoxRush;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
 using GameStateManagement;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -124,6 +127,84 @@ namespace BoxRush.Tests
             Screens.AddScreen(new MainMenuScreen(), null);
             Pointer(790, 470);
             Frames(2);
+        }
+
+        /// <summary>
+        /// A private field of one of the game's objects.
+        /// </summary>
+        internal static T Get<T>(object target, string field)
+        {
+            for (Type type = target.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (info != null)
+                    return (T)info.GetValue(target);
+            }
+        }
+
+        /// <summary>
+        /// From a fresh main menu over the given profile, taps Play and then the level's button.
+        /// </summary>
+        internal GamePlayScreen StartLevel(int level, byte levelsUnlocked, byte firstTimeLaunch = 2)
+        {
+            Reset(levelsUnlocked, firstTimeLaunch, "0");
+            Click(680, 190);
+            Click(90 + (level - 1) % 8 * 90, 112 + (level - 1) / 8 * 75);
+            return Screen<GamePlayScreen>();
+        }
+
+        /// <summary>
+        /// Drags each waiting shape, in tray order, to the given point of the play area; then
+        /// waits for the 3-2-1-go to end and the cart to take the throttle.
+        /// </summary>
+        internal Vehicle Place(GamePlayScreen game, params int[] points)
+        {
+            PlayerManager players = Get<PlayerManager>(game, "mPlayerManager");
+            for (int i = 0; i < points.Length; i += 2)
+            {
+                Vector2 from = Get<List<Player>>(players, "m_arrPlayer")[0].Position();
+                Drag((int)from.X, (int)from.Y, points[i], points[i + 1]);
+                Frames(30);
+            }
+            Vehicle cart = Get<Vehicle>(game, "mVehicle");
+            Assert.True(FramesUntil(() => Get<bool>(cart, "FirstTimeStartTrolley"), 600));
+            return cart;
+        }
+
+        /// <summary>
+        /// Drives like a player, until done or the game pauses: each cycle it holds the right
+        /// half of the screen for some frames and lets go for the others, with one pattern
+        /// while the cart is slower than the target speed (m/s) for where its right wheel is,
+        /// and another, that slows it down, while it is not.
+        /// </summary>
+        internal void Drive(GamePlayScreen game, Vehicle cart, Func<float, float> target, int[] faster, int[] slower, Func<bool> done)
+        {
+            float speed = 0;
+            bool pressed = false;
+            for (int i = 0; i < 2000 && !done() && game.ScreenState == ScreenState.Active; i++)
+            {
+                float x = cart.getRightWheelPos().X;
+                int[] pattern = speed < target(x) ? faster : slower;
+                for (int frame = 0; frame < pattern[0] + pattern[1]; frame++)
+                {
+                    bool press = frame < pattern[0];
+                    if (press != pressed)
+                        Pointer(600, 300, pressed = press);
+                    Frames(1);
+                }
+                speed = (cart.getRightWheelPos().X - x) / (pattern[0] + pattern[1]) * 60 / 32;
+            }
+            if (pressed)
+                Pointer(600, 300, false);
+        }
+
+        /// <summary>
+        /// The sounds that the audio manager has loaded, by name.
+        /// </summary>
+        internal static Dictionary<string, SoundEffectInstance> Sounds()
+        {
+            object audio = typeof(AudioManager).GetField("audioManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return Get<Dictionary<string, SoundEffectInstance>>(audio, "soundBank");
         }
 
         internal static void WriteProfile(byte levelsUnlocked, byte firstTimeLaunch, string score)

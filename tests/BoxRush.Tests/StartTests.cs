@@ -1,10 +1,6 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
-using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
 namespace BoxRush.Tests
@@ -33,10 +29,8 @@ namespace BoxRush.Tests
                 byte[] profile = new byte[] { 9 }.Concat(Encoding.ASCII.GetBytes("SavedData")).Concat(new byte[] { 1, 1, 1, 1, (byte)'0' }).ToArray();
                 Assert.Equal(profile, fx.StartProfile);
 
-                object audio = typeof(AudioManager).GetField("audioManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                var sounds = (Dictionary<string, SoundEffectInstance>)audio.GetType().GetField("soundBank", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audio);
                 Assert.Equal(new[] { "321go", "background", "click", "gameover", "levelcomplete", "mainbg", "touch" },
-                             sounds.Keys.Select(k => k.Replace("Content/Sound/", "")).OrderBy(k => k));
+                             GameFixture.Sounds().Keys.Select(k => k.Replace("Content/Sound/", "")).OrderBy(k => k));
             });
         }
     }

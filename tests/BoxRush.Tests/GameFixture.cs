@@ -166,8 +166,15 @@ namespace BoxRush.Tests
                 Drag((int)from.X, (int)from.Y, points[i], points[i + 1]);
                 Frames(30);
             }
+            // The 3-2-1-go runs on game time. Half a second before each frame, the most that a
+            // frame counts, ends it after the same number of updates in every run.
             Vehicle cart = Get<Vehicle>(game, "mVehicle");
-            Assert.True(FramesUntil(() => Get<bool>(cart, "FirstTimeStartTrolley"), 600));
+            for (int i = 0; i < 8 && !Get<bool>(cart, "FirstTimeStartTrolley"); i++)
+            {
+                Thread.Sleep(510);
+                Frames(1);
+            }
+            Assert.True(Get<bool>(cart, "FirstTimeStartTrolley"));
             return cart;
         }
 

@@ -159,10 +159,9 @@ namespace BoxRush.Tests
         /// </summary>
         internal Vehicle Place(GamePlayScreen game, params int[] points)
         {
-            PlayerManager players = Get<PlayerManager>(game, "mPlayerManager");
             for (int i = 0; i < points.Length; i += 2)
             {
-                Vector2 from = Get<List<Player>>(players, "m_arrPlayer")[0].Position();
+                Vector2 from = Waiting(game)[0].Position();
                 Drag((int)from.X, (int)from.Y, points[i], points[i + 1]);
                 Frames(30);
             }
@@ -176,6 +175,19 @@ namespace BoxRush.Tests
             }
             Assert.True(Get<bool>(cart, "FirstTimeStartTrolley"));
             return cart;
+        }
+
+        /// <summary>
+        /// The level's shapes still in the tray, and those dropped.
+        /// </summary>
+        internal static List<Player> Waiting(GamePlayScreen game)
+        {
+            return Get<List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayer");
+        }
+
+        internal static List<Player> Placed(GamePlayScreen game)
+        {
+            return Get<List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayerBody");
         }
 
         /// <summary>

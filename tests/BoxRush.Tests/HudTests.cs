@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
@@ -20,11 +19,6 @@ namespace BoxRush.Tests
         public HudTests(GameFixture fixture)
         {
             fx = fixture;
-        }
-
-        static List<Player> Waiting(GamePlayScreen game)
-        {
-            return Get<List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayer");
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
@@ -59,7 +58,7 @@ namespace BoxRush.Tests
                 Assert.Equal(ScreenState.Active, game.ScreenState);
                 Assert.Equal(2, game.geti_mcurrlevel());
                 Assert.Equal(30, game.getTimerCount());
-                Assert.Equal(2, Get<System.Collections.Generic.List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayer").Count);
+                Assert.Equal(2, Waiting(game).Count);
             });
         }
 
@@ -105,7 +104,7 @@ namespace BoxRush.Tests
                 Assert.IsType<InGameMenuScreen>(fx.Top);
                 Assert.Equal(ScreenState.Active, game.ScreenState);
                 Assert.Equal(1, game.geti_mcurrlevel());
-                Assert.Single(Get<System.Collections.Generic.List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayer"));
+                Assert.Single(Waiting(game));
             });
         }
 

@@ -24,14 +24,25 @@ namespace BoxRush.Tests
             fx = fixture;
         }
 
-        static List<Player> Waiting(GamePlayScreen game)
+        [Theory]
+        [InlineData(1, 1, 30, 5000, 0, false)]
+        [InlineData(5, 4, 30, 5000, 2, false)]
+        [InlineData(6, 4, 40, 5300, 2, false)]
+        [InlineData(15, 5, 50, 6800, 3, false)]
+        [InlineData(29, 6, 60, 7000, 3, false)]
+        [InlineData(30, 6, 50, 8000, 3, true)]
+        [InlineData(35, 6, 60, 8000, 3, true)]
+        public void EachLevelBandSetsItsShapesTimerDistanceObstaclesAndCarts(int level, int shapes, int timer, float distance, int obstacles, bool twoCarts)
         {
-            return Get<List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayer");
-        }
-
-        static List<Player> Placed(GamePlayScreen game)
-        {
-            return Get<List<Player>>(Get<PlayerManager>(game, "mPlayerManager"), "m_arrPlayerBody");
+            fx.Run(() =>
+            {
+                GamePlayScreen game = fx.StartLevel(level, 40);
+                Assert.Equal(shapes, Waiting(game).Count);
+                Assert.Equal(timer, game.getTimerCount());
+                Assert.Equal(distance, game.getDistance().X);
+                Assert.Equal(obstacles, Get<int>(game, "i_NumOfObstacle"));
+                Assert.Equal(twoCarts, Get<Vehicle>(game, "mVehicle2") != null);
+            });
         }
 
         [Fact]

@@ -43,6 +43,8 @@ namespace BoxRush.Tests
                 Game = new MainGame();
                 // One update a frame, with no waiting between frames.
                 Game.IsFixedTimeStep = false;
+                // Game.Run shows the window and reads its events before each tick; RunOneFrame
+                // does neither, so the fixture does both, as the run loop would.
                 platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
                 pollEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
                 SDL_ShowWindow(Game.Window.Handle);

@@ -27,17 +27,11 @@ namespace BoxRush.Tests
         {
             game = fx.StartLevel(1, 1);
             Vehicle cart = fx.Place(game, 150, 300);
-            GamePlayScreen screen = game;
             fx.Drive(game, cart, x => 40, new[] { 5, 3 }, new[] { 4, 2 }, () => fx.Top is levelcompletePopUp);
             Assert.IsType<levelcompletePopUp>(fx.Top);
             Assert.True(cart.getRightWheelPos().X >= 5000);
             Assert.Equal(ScreenState.Pause, game.ScreenState);
             return game.getTimerCount();
-        }
-
-        static UserProfileData Profile()
-        {
-            return new UserProfileData();
         }
 
         [Fact]
@@ -50,8 +44,8 @@ namespace BoxRush.Tests
                 Assert.True(timeLeft > 0);
                 string score = (timeLeft * 10).ToString();
                 Assert.Equal(score, Get<MenuEntry>(fx.Top, "mScoreLabel").Text);
-                Assert.Equal(2, Profile().numLevelsUnLocked);
-                Assert.Equal(score, Profile().Score);
+                Assert.Equal(2, new UserProfileData().numLevelsUnLocked);
+                Assert.Equal(score, new UserProfileData().Score);
 
                 fx.Click(485, 305);
                 Assert.IsType<InGameMenuScreen>(fx.Top);
@@ -73,8 +67,8 @@ namespace BoxRush.Tests
                 Assert.IsType<InGameMenuScreen>(fx.Top);
                 Assert.Equal(1, game.geti_mcurrlevel());
                 Assert.Equal(ScreenState.Active, game.ScreenState);
-                Assert.Equal("0", Profile().Score);
-                Assert.Equal(2, Profile().numLevelsUnLocked);
+                Assert.Equal("0", new UserProfileData().Score);
+                Assert.Equal(2, new UserProfileData().numLevelsUnLocked);
             });
         }
 

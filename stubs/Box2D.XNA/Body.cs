@@ -129,7 +129,7 @@ namespace Box2D.XNA
         /// Mass from the fixtures' density and area. A static body has none; a dynamic body
         /// with no mass weighs 1.
         /// </summary>
-        internal void ResetMassData()
+        public void ResetMassData()
         {
             _mass = 0.0f;
             _invMass = 0.0f;

@@ -22,6 +22,11 @@ namespace Box2D.XNA
             _bodyB = def.bodyB;
         }
 
+        public Body GetBodyA()
+        {
+            return _bodyA;
+        }
+
         internal abstract void InitVelocityConstraints(float dt);
         internal abstract void SolveVelocityConstraints();
 

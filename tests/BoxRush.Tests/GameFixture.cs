@@ -167,8 +167,12 @@ namespace BoxRush.Tests
                 Drag((int)from.X, (int)from.Y, points[i], points[i + 1]);
                 Frames(30);
             }
-            // The 3-2-1-go runs on game time. Half a second before each frame, the most that a
-            // frame counts, ends it after the same number of updates in every run.
+            // The 3-2-1-go runs on game time, so the frames above, whose length varies, could
+            // end it a frame early. It is set back to its start, and half a second before each
+            // frame, the most that a frame counts, ends it after the same number of updates in
+            // every run.
+            object countdown = Get<object>(Screen<InGameMenuScreen>(), "startAnimation");
+            countdown.GetType().GetField("m_fCurrentFrame", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(countdown, 0f);
             Vehicle cart = Get<Vehicle>(game, "mVehicle");
             for (int i = 0; i < 8 && !Get<bool>(cart, "FirstTimeStartTrolley"); i++)
             {

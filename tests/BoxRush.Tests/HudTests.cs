@@ -1,7 +1,9 @@
 using System.Linq;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
+using BoxRush.Classes.ScreenManager;
 using GameStateManagement;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Xunit;
 using static BoxRush.Tests.GameFixture;
@@ -45,6 +47,20 @@ namespace BoxRush.Tests
         }
 
         [Fact]
+        public void AnAnimationWithNoFramesDrawsNothing()
+        {
+            fx.Run(() =>
+            {
+                Animation animation = new Animation(null, "Content/321go/start/start", 0, eAnimationType.PlayOnce);
+                animation.OnUpdateFrame(new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(1)));
+                Assert.True(animation.isAnimationComplete());
+                fx.Screens.SpriteBatch.Begin();
+                animation.Draw(fx.Screens.SpriteBatch, new GameTime());
+                fx.Screens.SpriteBatch.End();
+            });
+        }
+
+        [Fact]
         public void PauseFreezesTheGameAndItsTimerUntilPlay()
         {
             fx.Run(() =>
@@ -74,13 +90,16 @@ namespace BoxRush.Tests
             fx.Run(() =>
             {
                 GamePlayScreen game = fx.StartLevel(1, 1);
+                SoundEffectInstance music = Sounds()["Content/Sound/background"];
                 fx.Click(320, 40);
                 Assert.IsType<wannaquitPopUp>(fx.Top);
                 Assert.Equal(ScreenState.Pause, game.ScreenState);
+                Assert.Equal(SoundState.Paused, music.State);
 
                 fx.Click(465, 310);
                 Assert.IsType<InGameMenuScreen>(fx.Top);
                 Assert.Equal(ScreenState.Active, game.ScreenState);
+                Assert.Equal(SoundState.Playing, music.State);
 
                 fx.Click(320, 40);
                 fx.Click(335, 315);

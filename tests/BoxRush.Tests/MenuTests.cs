@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using BoxRush.Classes.GameInterface;
 using BoxRush.Classes.MenuScreens;
+using BoxRush.Classes.MenuScreens.DataTables;
 using GameStateManagement;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -105,6 +107,51 @@ namespace BoxRush.Tests
                 GamePlayScreen game = Assert.IsType<GamePlayScreen>(screens[0]);
                 Assert.IsType<InGameMenuScreen>(screens[1]);
                 Assert.Equal(3, game.geti_mcurrlevel());
+            });
+        }
+
+        /// <summary>
+        /// Owns a data table and keeps the row index that the table calls back with.
+        /// </summary>
+        public class TableOwner : GameScreen
+        {
+            public string Picked;
+
+            public void OnPicked(string index)
+            {
+                Picked = index;
+            }
+        }
+
+        /// <summary>
+        /// Opens a data table over the main menu with the given number of rows, scrolled by the
+        /// given pixels, and taps it at the given height.
+        /// </summary>
+        TableOwner TapDataTable(int rows, float scrolled, int y)
+        {
+            fx.Reset(1, 2, "0");
+            TableOwner owner = new TableOwner();
+            DataTableScreen table = new DataTableScreen(owner, "OnPicked", "", "", "Content/BackGround/TopImage", "Content/BackGround/DownImage");
+            fx.Screens.AddScreen(table, null);
+            table.SetData(Enumerable.Range(1, rows).Select(i => new List<string> { i.ToString() }).ToList());
+            table.SetScrollOffset(scrolled);
+            fx.Frames(1);
+            fx.Click(100, y);
+            // The pick waits 0.05 s of game time.
+            Thread.Sleep(60);
+            fx.Frames(2);
+            return owner;
+        }
+
+        [Fact]
+        public void ATapOnADataTableRowPicksThatRowAndATapBelowTheRowsPicksNone()
+        {
+            fx.Run(() =>
+            {
+                // Rows are 75 px high from the list top at y 200; row 0 is the empty header.
+                Assert.Equal("1", TapDataTable(10, 0, 310).Picked);
+                Assert.Equal("3", TapDataTable(10, 150, 310).Picked);
+                Assert.Null(TapDataTable(2, 0, 450).Picked);
             });
         }
 

@@ -103,6 +103,18 @@ namespace BoxRush.Tests
         }
 
         [Fact]
+        public void TheBatWeighsWhatItsDensityAndSizeGive()
+        {
+            fx.Run(() =>
+            {
+                GamePlayScreen game = fx.StartLevel(1, 1);
+                Body bat = Get<Body>(new Test(game), "mBatbody");
+                // 0.4375 m by 4.0625 m at density 1.
+                Assert.Equal(0.4375f * 4.0625f, bat.GetMass(), 3);
+            });
+        }
+
+        [Fact]
         public void AfterTheLastShapeTheCountdownRunsThenTheTimerCountsAndTheCartDrives()
         {
             fx.Run(() =>

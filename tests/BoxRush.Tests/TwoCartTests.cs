@@ -65,16 +65,16 @@ namespace BoxRush.Tests
                 GamePlayScreen game = fx.StartLevel(40, 40);
                 Vehicle cart = fx.Place(game, Layout40);
 
-                // Up to speed between the bumps at 2000, 4000 and 6000 px, 5 m/s over them.
+                // Up to speed between the bumps at 2000, 4000 and 6000 px, 4 m/s over them.
                 Func<float, float> target = x =>
                 {
                     float speed = 40;
                     foreach (int bump in new[] { 1940, 3940, 5940 })
                     {
                         if (x > bump && x < bump + 400)
-                            return 5;
+                            return 4;
                         if (x <= bump)
-                            speed = Math.Min(speed, (float)Math.Sqrt(25 + 6 * (bump - x) / 32));
+                            speed = Math.Min(speed, (float)Math.Sqrt(16 + 6 * (bump - x) / 32));
                     }
                     return speed;
                 };

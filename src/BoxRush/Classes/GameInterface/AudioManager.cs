@@ -160,16 +160,16 @@ namespace BoxRush.Classes.GameInterface
         /// <param name="isPause"></param>
         public static void PauseResumeSounds(bool isPause)
         {
-            SoundState state = (isPause) ? SoundState.Paused : SoundState.Playing;
+            SoundState state = (isPause) ? SoundState.Playing : SoundState.Paused;
             var notStoppedSounds = from sound in audioManager.soundBank.Values
                                    where sound.State == state
                                    select sound;
             foreach (var sound in notStoppedSounds)
             {
                 if (isPause == true)
-                    sound.Play();
-                else
                     sound.Pause();
+                else
+                    sound.Play();
             }
         }
         /// <summary>

@@ -406,7 +406,7 @@ namespace BoxRush.Classes.GameInterface
                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
                         SpriteEffects.None, 0.0f);
                     }
-                    else if (RectangleBody == null && b_ResizeImage && b_playerOpacity)
+                    else if (RectangleBody == null && b_playerOpacity)
                     {
                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(RectangleCurrSpritePos.X, RectangleCurrSpritePos.Y),
                         null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);

@@ -785,7 +785,7 @@ namespace BoxRush.Classes.GameInterface
 
             if (CheckHitRayCastingWithBody)
             {
-                if (m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
+                if (b_TouchInside && m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
                     Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
                     CurrentObstacle.playerOpacityLight();
@@ -795,7 +795,7 @@ namespace BoxRush.Classes.GameInterface
             }
             else
             {
-                if (m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
+                if (b_TouchInside && m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
                     Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
                     CurrentObstacle.playerOpacityDark();

@@ -73,6 +73,7 @@ namespace BoxRush.Classes.GameInterface
             // A restitution of 0.3 means the bat rebounds with 30% of its normal speed.
             fixture.SetRestitution(0.30f);
             fixture.SetDensity(1.0f);
+            mBatbody.ResetMassData();
 
         }
 
@@ -127,10 +128,12 @@ namespace BoxRush.Classes.GameInterface
         {
             
 
+            // A joint still held from an earlier touch is released, with its anchor body.
+            OnTouchEnded(location);
             MouseJointDef mouseJointDef = new MouseJointDef();
             BodyDef groundBodyDef = new BodyDef();
             // The mouse joint needs a second body as its anchor. A new body with a default
-            // definition is created for every touch.
+            // definition is created for every touch, and destroyed when the touch ends.
             Body groundbody = mWorld.CreateBody(groundBodyDef);
 
             
@@ -172,7 +175,9 @@ namespace BoxRush.Classes.GameInterface
             {
                 // The bat is left to the simulation. joint is cleared so later held and ended
                 // calls do nothing.
+                Body groundbody = joint.GetBodyA();
                 mWorld.DestroyJoint(joint);
+                mWorld.DestroyBody(groundbody);
                 joint = null;
             }
         }

@@ -71,6 +71,11 @@ namespace BoxRush.Classes.GameInterface
                 }
             }
             catch { }
+            finally
+            {
+                if (fStream != null)
+                    fStream.Close();
+            }
 
         }
 

@@ -145,9 +145,7 @@ namespace BoxRush.Classes.MenuScreens
             distanceJointDef.Initialize(firstBody, secondBody,
                                         new Vector2(firstBody.GetPosition().X - 2.5f, firstBody.GetPosition().Y),
                                         new Vector2(secondBody.GetPosition().X + 2.5f, secondBody.GetPosition().Y));
-            // The joint is created twice from the same definition; only the second one is kept in
-            // distanceJoint and used for drawing the link.
-            getWorld().CreateJoint(distanceJointDef);
+            // The joint is kept in distanceJoint and used for drawing the link.
             distanceJoint = getWorld().CreateJoint(distanceJointDef) as DistanceJoint;
         }
 

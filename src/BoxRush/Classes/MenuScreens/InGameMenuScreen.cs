@@ -351,6 +351,7 @@ namespace BoxRush.Classes.MenuScreens
         }
         public void wannaquitpopupyesClick()
         {
+            AudioManager.StopSounds();
             AudioManager.PlaySound("Content/Sound/click");
             _refGamePlayScreen.DestroyWorld();
             wannaquitpopup.ExitScreen();
@@ -374,6 +375,7 @@ namespace BoxRush.Classes.MenuScreens
             mLevelButton.Selected += OnLevelSelected;
             mMenuButton.Selected += OnMenuSelected;
             vehicleAgainStart();
+            AudioManager.PauseResumeSounds(false);
             AudioManager.PlaySound("Content/Sound/click");
             wannaquitpopup.ExitScreen();
             _refGamePlayScreen.ScreenState = ScreenState.Active;
@@ -827,20 +829,19 @@ namespace BoxRush.Classes.MenuScreens
             mLevelButton.Selected += OnLevelSelected;
             mMenuButton.Selected += OnMenuSelected;
 
-            // Level 1 retry also zeroes the running total, so the subtraction above has no lasting
-            // effect on totalScore there.
-            if (i_mcurrlevel == 1)
+            // The level that was just played is i_mcurrlevel - 1, because LevelCompletePopUp
+            // already advanced it. Level 1 retry also zeroes the running total, so the
+            // subtraction above has no lasting effect on totalScore there.
+            if (i_mcurrlevel - 1 == 1)
             {
                 totalScore = 0;
                 _refGamePlayScreen.DestroyWorld();
-                _refGamePlayScreen.LoadLevel(i_mcurrlevel);
-                loadlevels(i_mcurrlevel);
+                _refGamePlayScreen.LoadLevel(i_mcurrlevel - 1);
+                loadlevels(i_mcurrlevel - 1);
             }
 
             else
             {
-                // The level that was just played is i_mcurrlevel - 1, because LevelCompletePopUp
-                // already advanced it.
                 _refGamePlayScreen.LoadLevel(i_mcurrlevel-1);
                 loadlevels(i_mcurrlevel-1);
             }

@@ -194,8 +194,8 @@ namespace BoxRush.Classes.MenuScreens
 
             if (count > 50)
             {
-                // SpriteBatch.Draw takes rotation in radians, so each update turns the circles by
-                // one radian. The value is reset once it passes 360.
+                // The rotation counts degrees, one each update, and is reset once it passes 360.
+                // Draw turns it into the radians that SpriteBatch.Draw takes.
                 rotation+=1;
                 if (rotation > 360)
                 {
@@ -221,9 +221,9 @@ namespace BoxRush.Classes.MenuScreens
                  
             // The origin is the texture centre, so each circle spins around its own middle instead
             // of its top-left corner.
-            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X - 50, PlayButtonPos.Y + 70), null, Color.White, rotation, new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
-            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X + 120, PlayButtonPos.Y + 170), null, Color.White, rotation, new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
-            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X - 80, PlayButtonPos.Y + 280), null, Color.White, rotation, new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
+            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X - 50, PlayButtonPos.Y + 70), null, Color.White, MathHelper.ToRadians(rotation), new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
+            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X + 120, PlayButtonPos.Y + 170), null, Color.White, MathHelper.ToRadians(rotation), new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
+            batch.Draw(mplayCircle, new Vector2(PlayButtonPos.X - 80, PlayButtonPos.Y + 280), null, Color.White, MathHelper.ToRadians(rotation), new Vector2(mplayCircle.Width / 2, mplayCircle.Height / 2), 1, SpriteEffects.None, 0);
 
             // The batch is ended before base.Draw, so the menu entries are drawn after the
             // background, and on top of it.

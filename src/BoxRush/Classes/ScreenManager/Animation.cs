@@ -92,8 +92,9 @@ namespace BoxRush.Classes.ScreenManager
                 switch (_AnimationType)
                 {
                     case eAnimationType.PlayOnce:
-                        // Clamps to the last frame so it stays on screen once play ends.
-                        m_fCurrentFrame = m_arrTextures.Count - 1;
+                        // Clamps to the last frame so it stays on screen once play ends; with no
+                        // frames it stays at 0, which Draw skips.
+                        m_fCurrentFrame = Math.Max(m_arrTextures.Count - 1, 0);
                         m_bAnimationComplete = true; 
                         m_bIsPlaying = false; 
                         break;

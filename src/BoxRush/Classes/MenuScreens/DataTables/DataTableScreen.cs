@@ -345,27 +345,23 @@ namespace BoxRush.Classes.MenuScreens.DataTables
                                 
                                 selected = true;
 
-                                float yy = gesture.Position.Y - 90;
+                                float yy = gesture.Position.Y - _position.Y;
 
                                 int startCell = (int)(_scrolledoffset / 50);
-
-                                // The rescaled offset is stored back into _scrolledoffset; the
-                                // next Update clamps it.
-                                _scrolledoffset = _scrolledoffset * 75f / 50f;
 
                                 float selNdex = yy + _scrolledoffset;
 
 
                                 float testindex = selNdex / 75;
 
-                                 // Example at offset 0: a tap at y 315 gives 225 / 75 = 3, so the
-                                 // index is 4.
-                                 m_iSelectedIndex = (int)(testindex) + 1;
+                                 // Example at offset 0: a tap at y 315 gives 115 / 75 = 1, the row
+                                 // of item 1.
+                                 m_iSelectedIndex = (int)(testindex);
 
                                 int maxListSize = 40;
-                                // Indices above 40 start no countdown.
-                                if (m_iSelectedIndex > maxListSize) { return; }
-                                m_fTimeForSelectionExecution = 0.05f;
+                                // Indices above 40, or past the last item, start no countdown.
+                                if (m_iSelectedIndex <= maxListSize && m_iSelectedIndex < m_arrDataItems.Count)
+                                    m_fTimeForSelectionExecution = 0.05f;
 
                                
                             }

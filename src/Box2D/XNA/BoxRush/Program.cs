@@ -62,8 +62,8 @@ namespace Box2D.XNA.BoxRush
         Box2D.XNA.BoxRush.Framework.PhySettings settings = new Box2D.XNA.BoxRush.Framework.PhySettings();
         #endregion Settings
         #region Camera
-        int width = 800;
-        int height = 480;
+        int width = m_BackBufferWidth;
+        int height = m_BackBufferHeight;
         private float settingsHz = 60.0f;
         private float viewZoom = 0.3f;
         Vector2 viewCenter = new Vector2(12.5f, 7.5f);
@@ -192,7 +192,7 @@ namespace Box2D.XNA.BoxRush
 
             // For 800x480, ratio 1.667 gives extents (41.67, 25). Times zoom 0.3 that is (12.5,
             // 7.5). Around center (12.5, 7.5), the view spans (0, 0) to (25, 15) world units.
-            float ratio = (float)screenWidth / (float)screenHeight;
+            float ratio = (float)screenWidth / screenHeight;
             Vector2 extents = new Vector2(ratio * 25.0f, 25.0f);
                         
             extents *= viewZoom;

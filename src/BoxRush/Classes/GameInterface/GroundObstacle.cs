@@ -25,7 +25,7 @@ namespace BoxRush.Classes.GameInterface
 
         Texture2D SingleCircleImage;
         Body SingleCircleBody;
-        Vector2 SingleCirclSpriteCurrPos = new Vector2();
+        Vector2 SingleCircleSpriteCurrPos = new Vector2();
 
         Texture2D TriangleImage;
         Body TriangleBody;
@@ -33,9 +33,9 @@ namespace BoxRush.Classes.GameInterface
 
         int m_iCurrLevel = 0;
 
-        int RandomObstacle;
+        int ObstacleShape;
 
-        Vector2 SingleCircleSpritePos;
+        Vector2 ObstacleSpritePos;
 
         int shape;
         
@@ -46,7 +46,7 @@ namespace BoxRush.Classes.GameInterface
             m_iCurrLevel = level;
 
             // Kept in pixels and used as the body center, not the sprite's top-left corner.
-            SingleCircleSpritePos = ObstaclePos;
+            ObstacleSpritePos = ObstaclePos;
 
             shape =  BodyShape;
             CreateObstacle();
@@ -54,8 +54,8 @@ namespace BoxRush.Classes.GameInterface
 
         public void CreateObstacle()
         {
-            RandomObstacle = shape;
-            switch (RandomObstacle)
+            ObstacleShape = shape;
+            switch (ObstacleShape)
             {
                 case 1:
                     SingleCircleImage = _refGamePlayScreen.Load<Texture2D>("Content/GroundObstacleImages/CircleSingle");
@@ -64,13 +64,13 @@ namespace BoxRush.Classes.GameInterface
                     groundBodyDef.type = BodyType.Static;
 
                     // Pixels to meters, e.g. (320, 400) px becomes (10, 12.5) m.
-                    groundBodyDef.position = new Vector2(SingleCircleSpritePos.X / PTM_RATIO,
-                        SingleCircleSpritePos.Y / PTM_RATIO);
+                    groundBodyDef.position = new Vector2(ObstacleSpritePos.X / PTM_RATIO,
+                        ObstacleSpritePos.Y / PTM_RATIO);
              
-                    CircleShape shape = new CircleShape();
+                    CircleShape circleShape = new CircleShape();
                     // Height / 2 is integer division before the float divide, so a 65 px texture
                     // gives 32 / 32 = 1 m.
-                    shape._radius = ((SingleCircleImage.Height / 2) / PTM_RATIO);
+                    circleShape._radius = ((SingleCircleImage.Height / 2) / PTM_RATIO);
                     
                     SingleCircleBody = mWorld.CreateBody(groundBodyDef);
                     // The user data points back at this obstacle, so code holding only the body
@@ -79,7 +79,7 @@ namespace BoxRush.Classes.GameInterface
 
                     FixtureDef fixtureDef = new FixtureDef();
                     fixtureDef.density = 1;
-                    fixtureDef.shape = shape;
+                    fixtureDef.shape = circleShape;
                     SingleCircleBody.CreateFixture(fixtureDef);
                     break;
 
@@ -89,8 +89,8 @@ namespace BoxRush.Classes.GameInterface
                     BodyDef trianglebodydef = new BodyDef();
                     trianglebodydef.type = BodyType.Static;
 
-                    trianglebodydef.position = new Vector2(SingleCircleSpritePos.X / PTM_RATIO,
-                        SingleCircleSpritePos.Y / PTM_RATIO);
+                    trianglebodydef.position = new Vector2(ObstacleSpritePos.X / PTM_RATIO,
+                        ObstacleSpritePos.Y / PTM_RATIO);
 
                     PolygonShape polyshape = new PolygonShape();
                     // Half-extents come from half the texture size in pixels, so the fixture
@@ -121,16 +121,14 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void OnUpdate(GameTime gameTime)
         {
-            switch (RandomObstacle)
+            switch (ObstacleShape)
             {
                 case 1:
-                    Vector2 circlePos = new Vector2();
-                    circlePos = SingleCircleBody.GetPosition();
-                    SingleCirclSpriteCurrPos = new Vector2(circlePos.X * PTM_RATIO, circlePos.Y * PTM_RATIO);
+                    Vector2 circlePos = SingleCircleBody.GetPosition();
+                    SingleCircleSpriteCurrPos = new Vector2(circlePos.X * PTM_RATIO, circlePos.Y * PTM_RATIO);
                     break;
                 case 2:
-                    Vector2 trianglePos = new Vector2();
-                    trianglePos = TriangleBody.GetPosition();
+                    Vector2 trianglePos = TriangleBody.GetPosition();
                     TriangleSpriteCurrPos = new Vector2(trianglePos.X * PTM_RATIO, trianglePos.Y * PTM_RATIO);
                     break;
 
@@ -142,12 +140,12 @@ namespace BoxRush.Classes.GameInterface
             // XNA 4.0 blends premultiplied alpha by default, so all four channels scale together
             // to fade the sprite evenly.
             float Alpha = _refGamePlayScreen.TransitionAlpha;
-            switch (RandomObstacle)
+            switch (ObstacleShape)
             {
                 case 1:
                     // The origin is at the texture center because the body position is the shape's
                     // center.
-                    _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(SingleCircleImage, new Vector2(SingleCirclSpriteCurrPos.X, SingleCirclSpriteCurrPos.Y),
+                    _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(SingleCircleImage, SingleCircleSpriteCurrPos,
                         null, new Color(Alpha, Alpha, Alpha, Alpha), 0.0f,
                         new Vector2((float)SingleCircleImage.Width / 2, (float)SingleCircleImage.Height / 2),
                         1.0f, SpriteEffects.None, 0.0f);
@@ -155,30 +153,30 @@ namespace BoxRush.Classes.GameInterface
                     break;
                 case 2:
 
-                     _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(TriangleImage,new Vector2(TriangleSpriteCurrPos.X,TriangleSpriteCurrPos.Y),null,new Color(Alpha,Alpha,Alpha,Alpha),TriangleBody.GetAngle(),new Vector2((float)TriangleImage.Width/2,(float)TriangleImage.Height/2),1.0f,SpriteEffects.None,0.0f);
+                     _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(TriangleImage,TriangleSpriteCurrPos,null,new Color(Alpha,Alpha,Alpha,Alpha),TriangleBody.GetAngle(),new Vector2((float)TriangleImage.Width/2,(float)TriangleImage.Height/2),1.0f,SpriteEffects.None,0.0f);
                     break;
 
             }
         }
 
         /// <summary>
-        /// Returns pixels. The literal 32.0f must match PTM_RATIO.
+        /// Returns the body position of either shape in pixels.
         /// </summary>
-        public Vector2 getCirclePos()
+        public Vector2 getBodyPos()
         {
-            switch (RandomObstacle)
+            switch (ObstacleShape)
             {
                 
                 case 1:
                      Vector2 CircleBodyPos = SingleCircleBody.GetPosition();
-                        CircleBodyPos.X = CircleBodyPos.X * 32.0f;
-                        CircleBodyPos.Y = CircleBodyPos.Y * 32.0f;
+                        CircleBodyPos.X = CircleBodyPos.X * PTM_RATIO;
+                        CircleBodyPos.Y = CircleBodyPos.Y * PTM_RATIO;
                         return CircleBodyPos;
                     
                 case 2:
                      Vector2 TriangleBodyPos = TriangleBody.GetPosition();
-                     TriangleBodyPos.X = TriangleBodyPos.X * 32.0f;
-                     TriangleBodyPos.Y = TriangleBodyPos.Y * 32.0f;
+                     TriangleBodyPos.X = TriangleBodyPos.X * PTM_RATIO;
+                     TriangleBodyPos.Y = TriangleBodyPos.Y * PTM_RATIO;
                      return TriangleBodyPos;
                     
             }
@@ -209,7 +207,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public Vector2 getObstaclePos()
         {
-            return SingleCircleSpritePos;
+            return ObstacleSpritePos;
         }
 
 

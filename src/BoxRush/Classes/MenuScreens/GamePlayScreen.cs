@@ -329,8 +329,8 @@ namespace BoxRush.Classes.MenuScreens
             switch (userNum)
             {
                 case 1:
-                    GroundObstacle abc = new GroundObstacle(this, m_iCurrLevel, new Vector2(position, GroundObstacleInYDir), 1);
-                    m_arrObstacle.Add(abc);
+                    GroundObstacle obstacle = new GroundObstacle(this, m_iCurrLevel, new Vector2(position, GroundObstacleInYDir), 1);
+                    m_arrObstacle.Add(obstacle);
                     break;
 
                 case 2:
@@ -339,8 +339,8 @@ namespace BoxRush.Classes.MenuScreens
                         // Groups of two or three obstacles are spaced 50 pixels apart starting 50
                         // past the base position, e.g. 2050, 2100, 2150.
                         int pos = position + (i + 1) * 50;
-                        GroundObstacle abc1 = new GroundObstacle(this, m_iCurrLevel, new Vector2(pos, GroundObstacleInYDir), 1);
-                        m_arrObstacle.Add(abc1);
+                        GroundObstacle groupObstacle = new GroundObstacle(this, m_iCurrLevel, new Vector2(pos, GroundObstacleInYDir), 1);
+                        m_arrObstacle.Add(groupObstacle);
                     }
                     break;
 
@@ -348,16 +348,16 @@ namespace BoxRush.Classes.MenuScreens
                     for (int i = 0; i < 3; i++)
                     {
                         int pos = position + (i + 1) * 50;
-                        GroundObstacle abc1 = new GroundObstacle(this, m_iCurrLevel, new Vector2(pos, GroundObstacleInYDir), 1);
-                        m_arrObstacle.Add(abc1);
+                        GroundObstacle groupObstacle = new GroundObstacle(this, m_iCurrLevel, new Vector2(pos, GroundObstacleInYDir), 1);
+                        m_arrObstacle.Add(groupObstacle);
                     }
                     break;
 
                 case 4:
                     // Type 4 is built with variant 2 and raised 30 pixels above the ground line at
                     // 480.
-                    GroundObstacle abc2 = new GroundObstacle(this, m_iCurrLevel, new Vector2(position, GroundObstacleInYDir - 30), 2);
-                    m_arrObstacle.Add(abc2);
+                    GroundObstacle raisedObstacle = new GroundObstacle(this, m_iCurrLevel, new Vector2(position, GroundObstacleInYDir - 30), 2);
+                    m_arrObstacle.Add(raisedObstacle);
                     break;
             }
         }
@@ -413,8 +413,8 @@ namespace BoxRush.Classes.MenuScreens
             #region ObstacleUpdate
             for (int i = 0; i < m_arrObstacle.Count(); i++)
             {
-                GroundObstacle data = m_arrObstacle.ElementAt(i);
-                data.OnUpdate(gameTime);
+                GroundObstacle obstacle = m_arrObstacle.ElementAt(i);
+                obstacle.OnUpdate(gameTime);
             }
             #endregion ObstacleUpdate
 
@@ -467,15 +467,15 @@ namespace BoxRush.Classes.MenuScreens
             // the next frame.
             for (int i = 0; i < m_arrObstacle.Count(); i++)
             {
-                GroundObstacle data = m_arrObstacle.ElementAt(i);
-                Vector2 pos = data.getCirclePos();
+                GroundObstacle obstacle = m_arrObstacle.ElementAt(i);
+                Vector2 pos = obstacle.getBodyPos();
 
                 // An obstacle is destroyed once the right wheel is more than 1000 pixels to its
                 // right, which keeps it alive while it can still be on screen behind the cart.
                 if ((mVehicle.getRightWheelPos() - pos).X > 1000)
                 {
                     m_arrObstacle.RemoveAt(i);
-                    data.DestroyObstacle();
+                    obstacle.DestroyObstacle();
                 }
             }
         }
@@ -527,13 +527,12 @@ namespace BoxRush.Classes.MenuScreens
                 IntialScreenIndex = ScreenIndex;
                 // A remainder of 0 maps to 2, so indexes 3, 6, 9 move BackGround3, the tile that
                 // was leftmost at that point.
-                int data = IntialScreenIndex % 3;
-                int data1 = data - 1;
-                if (data1 < 0)
+                int tileToMove = IntialScreenIndex % 3 - 1;
+                if (tileToMove < 0)
                 {
-                    data1 = 2;
+                    tileToMove = 2;
                 }
-                switch (data1)
+                switch (tileToMove)
                 {
                     case 0:
                         BackGround1Pos = new Vector2(BackGround1Pos.X + 2400, BackGround1Pos.Y);
@@ -554,15 +553,14 @@ namespace BoxRush.Classes.MenuScreens
 
             for (int i = 0; i < m_arrObstacle.Count(); i++)
             {
-                GroundObstacle data = m_arrObstacle.ElementAt(i);
+                GroundObstacle obstacle = m_arrObstacle.ElementAt(i);
                 // The hump images are drawn at fixed spots 400 pixels before each obstacle site,
                 // once for every obstacle in the list, so overlapping copies are drawn at the same
                 // places.
                 for (int j = 1; j <= i_NumOfObstacle; j++)
                 {
-                    int q = j;
                     obstacleposition = 0;
-                    switch (q)
+                    switch (j)
                     {
                         case 1:
                             obstacleposition = 1600;
@@ -576,7 +574,7 @@ namespace BoxRush.Classes.MenuScreens
                     }
                     spriteBatch.Draw(humpImage, new Vector2(obstacleposition, 350), null, new Microsoft.Xna.Framework.Color(TransitionAlpha, TransitionAlpha, TransitionAlpha, TransitionAlpha), 0f, new Vector2(0f, 0f), 1f, SpriteEffects.None, 0f);
                 }              
-                data.OnDraw(gameTime);
+                obstacle.OnDraw(gameTime);
             }
 
             // The flag is drawn 180 pixels before the finish distance so its image lines up ahead
@@ -597,42 +595,22 @@ namespace BoxRush.Classes.MenuScreens
 
                 // Joint anchors are in world units; multiplying by PTM_RATIO (32) turns them into
                 // the pixel space the camera transform draws in, e.g. 10 units becomes 320 pixels.
-                Vector2 start = (distanceJoint.GetAnchorA() * PTM_RATIO);
-                Vector2 end = (distanceJoint.GetAnchorB() * PTM_RATIO);
-
-                Vector2 center = new Vector2(0, 0);
-                center.X = (start.X + end.X) / 2;
-                center.Y = (start.Y + end.Y) / 2;
-                var value = center / PTM_RATIO;
-
-
-
-                Vector2 Dist = new Vector2(0, 0);
-                Dist.X = (end.X - start.X) / 2;
-                Dist.Y = (end.Y - start.Y) / 2;
-
-                Vector2 Dist1 = Dist / PTM_RATIO;
-
-                var di = CalculateDistance(value, Dist1);
+                Vector2 start = distanceJoint.GetAnchorA() * PTM_RATIO;
+                Vector2 end = distanceJoint.GetAnchorB() * PTM_RATIO;
 
                 // The joint image is centred at the midpoint of the two anchors in pixels and
                 // rotated to their slope, so it stretches visually between the carts at its native
                 // size.
-                var pos4 = new Vector2((start.X + end.X) / 2, (start.Y + end.Y) / 2);
-
-                var valueDistnace = (float)di / PTM_RATIO;
+                Vector2 center = new Vector2((start.X + end.X) / 2, (start.Y + end.Y) / 2);
 
                 // ccpAngle uses Atan of dy/dx, so the result lies in -pi/2..pi/2 radians and a
                 // vertical link (dx of 0) gives plus or minus pi/2 rather than failing.
-                var angleDegree = ccpAngle(start, end);
-                var nextAngleDegree = angleDegree;
-
-                float globalAngle = nextAngleDegree;
+                float angle = ccpAngle(start, end);
 
                 spriteBatch.Draw(jointImage,
-                                             pos4,
+                                             center,
                                              null,
-                                             new Microsoft.Xna.Framework.Color(TransitionAlpha, TransitionAlpha, TransitionAlpha, TransitionAlpha), globalAngle, new Vector2(jointImage.Width / 2, jointImage.Height / 2), new Vector2(1f, 1f), SpriteEffects.None, 0);
+                                             new Microsoft.Xna.Framework.Color(TransitionAlpha, TransitionAlpha, TransitionAlpha, TransitionAlpha), angle, new Vector2(jointImage.Width / 2, jointImage.Height / 2), new Vector2(1f, 1f), SpriteEffects.None, 0);
                 #endregion
             }
             mPlayerManager.OnDraw(gameTime);
@@ -746,7 +724,7 @@ namespace BoxRush.Classes.MenuScreens
             {
                 _prevButtonState = eButtonState.Pressed;
                 // Call Down on mouse press
-                OnTouchBegan(new Vector2((float)mState.X, (float)mState.Y));
+                OnTouchBegan(new Vector2(mState.X, mState.Y));
             }
 
             if (mState.LeftButton == ButtonState.Released)
@@ -754,7 +732,7 @@ namespace BoxRush.Classes.MenuScreens
                 if (_prevButtonState == eButtonState.Pressed || _prevButtonState == eButtonState.Hold)
                 {
                     _prevButtonState = eButtonState.Released;
-                    OnTouchEnded(new Vector2((float)mState.X, (float)mState.Y));
+                    OnTouchEnded(new Vector2(mState.X, mState.Y));
                 }
             }
 
@@ -763,7 +741,7 @@ namespace BoxRush.Classes.MenuScreens
 
             if (_prevButtonState == eButtonState.Hold)
             {
-                OnTouchMove(new Vector2((float)mState.X, (float)mState.Y));
+                OnTouchMove(new Vector2(mState.X, mState.Y));
             }
         }
 

@@ -238,7 +238,7 @@ namespace BoxRush.Tests
             data.numLevelsUnLocked = levelsUnlocked;
             data.FirstTimeLaunch = firstTimeLaunch;
             data.Score = score;
-            data.WriteProfileDataFromIsolatedStorage();
+            data.WriteProfileDataToIsolatedStorage();
         }
 
         internal static byte[] ReadProfile()

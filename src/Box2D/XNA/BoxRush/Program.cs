@@ -135,7 +135,7 @@ namespace Box2D.XNA.BoxRush
             data = new global::BoxRush.Classes.GameInterface.UserProfileData();
             // Every launch sets FirstTimeLaunch to 1 before the profile write.
             data.FirstTimeLaunch = 1;
-            data.WriteProfileDataFromIsolatedStorage();
+            data.WriteProfileDataToIsolatedStorage();
 
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new Microsoft.Xna.Framework.Graphics.SpriteBatch(GraphicsDevice);

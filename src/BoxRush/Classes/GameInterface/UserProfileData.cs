@@ -66,7 +66,6 @@ namespace BoxRush.Classes.GameInterface
                     {
                         Score += (char)scorecontent[i];
                     }
-                    fStream.Close();
 
                 }
             }
@@ -82,7 +81,7 @@ namespace BoxRush.Classes.GameInterface
         /// <summary>
         /// Writes profile data into specified file in the IsolatedStorage
         /// </summary>
-        public void WriteProfileDataFromIsolatedStorage()
+        public void WriteProfileDataToIsolatedStorage()
         {
             IsolatedStorageFile ISO = IsolatedStorageFile.GetUserStoreForApplication();
             IsolatedStorageFileStream fStream = null;

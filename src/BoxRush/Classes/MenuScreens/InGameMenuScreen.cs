@@ -143,12 +143,11 @@ namespace BoxRush.Classes.MenuScreens
             // unlocked level. loadlevels then overwrites it again with the level the gameplay
             // screen reports.
             i_mcurrlevel = data.numLevelsUnLocked;
-            String value = "0";
             // The saved score is reset to zero and persisted on every load of this screen, so the
             // high score comparison in LevelCompletePopUp starts from zero each session.
-            totalScore = Convert.ToInt32(value);
-            data.Score = Convert.ToString(value);
-            data.WriteProfileDataFromIsolatedStorage();
+            totalScore = 0;
+            data.Score = "0";
+            data.WriteProfileDataToIsolatedStorage();
 
             mDownImage = Load<Texture2D>("Content/BackGround/DownImage");
             // Buttons must exist before StartAnimation and CheckImagePos, which touch them.
@@ -192,7 +191,7 @@ namespace BoxRush.Classes.MenuScreens
             mPauseButton.Selected += OnPauseSelected;
             mLevelButton.Selected += OnLevelSelected;
             data.FirstTimeLaunch = 2;
-            data.WriteProfileDataFromIsolatedStorage();
+            data.WriteProfileDataToIsolatedStorage();
             // Popups are hidden by moving them off screen at y = -5000 rather than removing them
             // from MenuEntries.
             instructionPopUpButton.Position = new Vector2(0, -5000);
@@ -230,7 +229,7 @@ namespace BoxRush.Classes.MenuScreens
                 AudioManager.StopSounds();
             }
 
-            mSoundButton.Position = new Vector2(SoundButtonPos.X, SoundButtonPos.Y);
+            mSoundButton.Position = SoundButtonPos;
             mSoundButton.Selected += OnSoundSelected;
             MenuEntries.Add(mSoundButton);
 
@@ -341,7 +340,7 @@ namespace BoxRush.Classes.MenuScreens
             // "wannaquitpopupnoClick" must match the public methods of this class exactly.
             wannaquitpopup = new wannaquitPopUp(this,"Content/wannaquitpopupImages/wannaquit",
                 "Content/wannaquitpopupImages/yesOn", "Content/wannaquitpopupImages/noOn",
-                new Vector2(wannaWindowPos.X,wannaWindowPos.Y), new Vector2(wannaWindowPos.X + 85, wannaWindowPos.Y + 190), 
+                wannaWindowPos, new Vector2(wannaWindowPos.X + 85, wannaWindowPos.Y + 190), 
                 new Vector2(wannaWindowPos.X + 215, wannaWindowPos.Y + 185),
                 "wannaquitpopupyesClick", "wannaquitpopupnoClick");
             ScreenManager.AddScreen(wannaquitpopup, null);
@@ -436,8 +435,7 @@ namespace BoxRush.Classes.MenuScreens
             foreach (GameScreen screen in ScreenManager.GetScreens())
                 screen.ExitScreen();
 
-            LevelSelectionScreen lvlscreen = new LevelSelectionScreen();                       
-            ScreenManager.AddScreen(lvlscreen, null);
+            ScreenManager.AddScreen(new LevelSelectionScreen(), null);
         }
 
         /// <summary>
@@ -460,7 +458,7 @@ namespace BoxRush.Classes.MenuScreens
                 AudioManager.PlaySound("Content/Sound/gameover");
                 gamelostPopUp = new GameLostPopUp(this, "Content/gamelostpopupImages/youlost",
                  "Content/gamelostpopupImages/retryOn", "Content/gamelostpopupImages/menuOn",
-                 new Vector2(gamelostPopUpPos.X, gamelostPopUpPos.Y), new Vector2(gamelostPopUpPos.X + 85, gamelostPopUpPos.Y + 190),
+                 gamelostPopUpPos, new Vector2(gamelostPopUpPos.X + 85, gamelostPopUpPos.Y + 190),
                  new Vector2(gamelostPopUpPos.X + 215, gamelostPopUpPos.Y + 185),
                  "gamelostPopUpRetry", "gamelostPopUpMenu");
                 ScreenManager.AddScreen(gamelostPopUp, null);
@@ -503,13 +501,11 @@ namespace BoxRush.Classes.MenuScreens
             if (b_OriginalTopImagePos == false)
             {
                 mTopImage.Position = new Vector2(0, -200);
-                levelLabel.Text = "";
                 levelLabel.Text = i_mcurrlevel.ToString();
             }
             else
             {
                 mTopImage.Position = new Vector2(0, 0);
-                levelLabel.Text = "";
                 levelLabel.Text = i_mcurrlevel.ToString();
             }
         }
@@ -560,7 +556,6 @@ namespace BoxRush.Classes.MenuScreens
             // A fresh Animation is created on every level load, so the countdown starts from frame
             // 0.
             StartAnimation();
-            i_mcurrlevel = level;
            
         }
         public void CollisionWithGround()
@@ -583,7 +578,7 @@ namespace BoxRush.Classes.MenuScreens
                 AudioManager.PlaySound("Content/Sound/gameover");
                 gamelostPopUp = new GameLostPopUp(this, "Content/gamelostpopupImages/youlost",
                 "Content/gamelostpopupImages/retryOn", "Content/gamelostpopupImages/menuOn",
- new Vector2(gamelostPopUpPos.X, gamelostPopUpPos.Y), new Vector2(gamelostPopUpPos.X + 85, gamelostPopUpPos.Y + 190),
+ gamelostPopUpPos, new Vector2(gamelostPopUpPos.X + 85, gamelostPopUpPos.Y + 190),
                 new Vector2(gamelostPopUpPos.X + 215, gamelostPopUpPos.Y + 185),
                 "gamelostPopUpRetry", "gamelostPopUpMenu");
                
@@ -720,8 +715,7 @@ namespace BoxRush.Classes.MenuScreens
         //distance of the vehicle which travelled
         public void collectDistance()
         {
-            Vector2 temp = _refGamePlayScreen.getDistance();
-            colldistance = temp.X;
+            colldistance = _refGamePlayScreen.getDistance().X;
         }
         public int LevelCompleteScoreCount()
         {
@@ -730,8 +724,7 @@ namespace BoxRush.Classes.MenuScreens
 
         public int getHighScore()
         {
-            int temp = Convert.ToInt32(data.Score);
-            return temp;
+            return Convert.ToInt32(data.Score);
         }
 
         //levelcompletepopup and youwin with score updation
@@ -743,25 +736,19 @@ namespace BoxRush.Classes.MenuScreens
                     mPauseButton.Selected -= OnPauseSelected;
                     mLevelButton.Selected -= OnLevelSelected;
                     mMenuButton.Selected -= OnMenuSelected;
-            getTime();
-            _refGamePlayScreen.getDistance();
 
             // The score is the remaining seconds × 10. For example, 25 seconds left gives 250,
             // which is added to the running totalScore.
             m_icurrScore = getTime() * 10;
             totalScore = totalScore + m_icurrScore;
-            String value;
-            value = data.Score;
-            int highScore = Convert.ToInt32(value);
-            String value1;
+            int highScore = Convert.ToInt32(data.Score);
 
             // The profile score is written only when the running total beats it. data.Score holds
             // a decimal integer string, because Convert.ToInt32 parses it here.
             if (totalScore > highScore)
             {
-                value1 = Convert.ToString(totalScore);
-                data.Score = value1;
-                data.WriteProfileDataFromIsolatedStorage();
+                data.Score = Convert.ToString(totalScore);
+                data.WriteProfileDataToIsolatedStorage();
             }
             b_levelComplete = true;
             // Level 40 is treated as the last level: it shows the win popup and neither increments
@@ -775,7 +762,7 @@ namespace BoxRush.Classes.MenuScreens
                 AudioManager.PlaySound("Content/Sound/levelcomplete");
                 youwonPopUp = new YouWinPopUp(this, "Content/YouWinPopUp/youwon",
                  "Content/YouWinPopUp/menu",
-                 new Vector2(youwonPopUpPos.X, youwonPopUpPos.Y),
+                 youwonPopUpPos,
                  new Vector2(youwonPopUpPos.X + 155, youwonPopUpPos.Y + 185),
                  "youwonPopUpWinMenu");
                 ScreenManager.AddScreen(youwonPopUp, null);
@@ -788,7 +775,7 @@ namespace BoxRush.Classes.MenuScreens
                  AudioManager.PlaySound("Content/Sound/levelcomplete");
                   levelcompletepopup = new levelcompletePopUp(this, "Content/levelcompletepopupImages/levelcomplete",
                     "Content/levelcompletepopupImages/retry", "Content/levelcompletepopupImages/menu", 
-                    "Content/levelcompletepopupImages/nextlevel", new Vector2(levelcompletepopupPos.X, levelcompletepopupPos.Y), 
+                    "Content/levelcompletepopupImages/nextlevel", levelcompletepopupPos, 
                   new Vector2(levelcompletepopupPos.X + 70, levelcompletepopupPos.Y + 190),new Vector2(levelcompletepopupPos.X + 155, levelcompletepopupPos.Y + 220), new Vector2(levelcompletepopupPos.X + 245, levelcompletepopupPos.Y + 180), "levelcompletepopupRetryLevel",
                     "levelcompletepopupMenuLevel", "levelcompletepopupNextLevel");
                 ScreenManager.AddScreen(levelcompletepopup, null);
@@ -796,14 +783,13 @@ namespace BoxRush.Classes.MenuScreens
                 // Incremented after the popup opens, so Retry must use i_mcurrlevel - 1 and
                 // NextLevel uses i_mcurrlevel.
                 i_mcurrlevel++;
-                int level = data.numLevelsUnLocked;
-                if (level < i_mcurrlevel)
+                if (data.numLevelsUnLocked < i_mcurrlevel)
                 {
                     // Unlock progress only grows. The cast to byte keeps it in the profile's byte
                     // field, and levels stay at or below 40 here.
                     data.numLevelsUnLocked = (byte)i_mcurrlevel;
                 } 
-                    data.WriteProfileDataFromIsolatedStorage();
+                    data.WriteProfileDataToIsolatedStorage();
                 
 
             }
@@ -813,14 +799,12 @@ namespace BoxRush.Classes.MenuScreens
         // retry option on level complete popup are set here
         public void levelcompletepopupRetryLevel()
         {
-            String value;
-            value = data.Score;
-            int highScore = Convert.ToInt32(value);
+            int highScore = Convert.ToInt32(data.Score);
             // The last level's points are taken back off the stored score and the running total.
             // For example, a stored 900 minus this level's 250 gives 650.
             int subtractedScore = highScore - m_icurrScore;
             data.Score = Convert.ToString(subtractedScore);
-            data.WriteProfileDataFromIsolatedStorage();
+            data.WriteProfileDataToIsolatedStorage();
             totalScore = subtractedScore;
 
             AudioManager.PlaySound("Content/Sound/click");
@@ -874,7 +858,7 @@ namespace BoxRush.Classes.MenuScreens
 
         #region Handle Input
         /// <summary>
-        /// Responds to user input, which undo screen.
+        /// Responds to user input.
         /// </summary>
         public override void HandleInput(InputState input)
         {

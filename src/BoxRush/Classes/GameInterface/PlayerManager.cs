@@ -500,10 +500,10 @@ namespace BoxRush.Classes.GameInterface
 
                 // C# evaluates arguments left to right. CreatePlayers therefore runs and updates
                 // ImageNumber before ImageNumber is read as the last argument.
-                Player obj = new Player(_refGamePlayScreen, imageLocation = CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
+                Player player = new Player(_refGamePlayScreen, CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
 
 
-                m_arrPlayer.Add(obj);
+                m_arrPlayer.Add(player);
             }
 
 
@@ -513,10 +513,10 @@ namespace BoxRush.Classes.GameInterface
 
                 FixedShape = 5;
 
-                Player obj = new Player(_refGamePlayScreen, imageLocation = CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
+                Player player = new Player(_refGamePlayScreen, CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
 
 
-                m_arrPlayer.Add(obj);
+                m_arrPlayer.Add(player);
             }
 
             for (int i = 0; i < numberOfTriangle; i++)
@@ -525,10 +525,10 @@ namespace BoxRush.Classes.GameInterface
 
                 FixedShape = 2;
 
-                Player obj = new Player(_refGamePlayScreen, imageLocation = CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
+                Player player = new Player(_refGamePlayScreen, CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
 
 
-                m_arrPlayer.Add(obj);
+                m_arrPlayer.Add(player);
             }
 
             for (int i = 0; i < numberOfInvertTriangle; i++)
@@ -537,10 +537,10 @@ namespace BoxRush.Classes.GameInterface
 
                 FixedShape = 3;
 
-                Player obj = new Player(_refGamePlayScreen, imageLocation = CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
+                Player player = new Player(_refGamePlayScreen, CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
 
 
-                m_arrPlayer.Add(obj);
+                m_arrPlayer.Add(player);
             }
 
             for (int i = 0; i < numberOfCircle; i++)
@@ -549,10 +549,10 @@ namespace BoxRush.Classes.GameInterface
 
                 FixedShape = 1;
 
-                Player obj = new Player(_refGamePlayScreen, imageLocation = CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
+                Player player = new Player(_refGamePlayScreen, CreatePlayers(), new Vector2(LocationNumber, PositionInYDir), ImageNumber);
 
 
-                m_arrPlayer.Add(obj);
+                m_arrPlayer.Add(player);
             }
         }
 
@@ -564,16 +564,16 @@ namespace BoxRush.Classes.GameInterface
         {
             for (int i = 0; i < m_arrPlayer.Count(); i++)
             {
-                Player CurrentObstacle = m_arrPlayer.ElementAt(i);
-                CurrentObstacle.OnUpdate(gameTime);
+                Player CurrentPlayer = m_arrPlayer.ElementAt(i);
+                CurrentPlayer.OnUpdate(gameTime);
 
 
             }
 
             for (int i = 0; i < m_arrPlayerBody.Count(); i++)
             {
-                Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                CurrentObstacle.OnUpdate(gameTime);
+                Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                CurrentPlayer.OnUpdate(gameTime);
 
 
             }
@@ -583,16 +583,16 @@ namespace BoxRush.Classes.GameInterface
         {
             for (int i = 0; i < m_arrPlayer.Count(); i++)
             {
-                Player CurrentObstacle = m_arrPlayer.ElementAt(i);
-                CurrentObstacle.OnDraw(gameTime);
+                Player CurrentPlayer = m_arrPlayer.ElementAt(i);
+                CurrentPlayer.OnDraw(gameTime);
 
 
             }
 
             for (int i = 0; i < m_arrPlayerBody.Count(); i++)
             {
-                Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                CurrentObstacle.OnDraw(gameTime);
+                Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                CurrentPlayer.OnDraw(gameTime);
 
 
             }
@@ -607,10 +607,7 @@ namespace BoxRush.Classes.GameInterface
             double x = location2.X - location1.X;
             double y = location2.Y - location1.Y;
 
-            double Distance = Math.Sqrt(x * x + y * y);
-
-
-            return Distance;
+            return Math.Sqrt(x * x + y * y);
 
         }
 
@@ -623,20 +620,16 @@ namespace BoxRush.Classes.GameInterface
         public void CheckingDistance(Vector2 location)
         {
 
-            for (int IndexNumber = 0; IndexNumber < m_arrPlayer.Count(); IndexNumber++)
+            for (int index = 0; index < m_arrPlayer.Count(); index++)
             {
-                Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                Vector2 location2 = CurrentObstacle.Position();
+                Player CurrentPlayer = m_arrPlayer.ElementAt(index);
 
-                //axis values
-                double DistanceValue1 = CalculateDistance(location, location2);
-
-                if (DistanceValue1 < 26)
+                if (CalculateDistance(location, CurrentPlayer.Position()) < 26)
                 {
                     AudioManager.PlaySound("Content/Sound/touch");
 
                     //Save Touch Index Number
-                    this.IndexNumber = IndexNumber;
+                    IndexNumber = index;
 
                     b_TouchInside = true;
 
@@ -685,9 +678,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 if (m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
-                    Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                    Vector2 locationbefore = CurrentObstacle.Position();
-                    CurrentObstacle.SetPosition(locationbefore);
+                    Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                    CurrentPlayer.SetPosition(CurrentPlayer.Position());
                 }
             }
             //raycasting and get the hit Rectangle here
@@ -707,8 +699,8 @@ namespace BoxRush.Classes.GameInterface
             if (b_TouchInside && m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
             {
 
-                Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                CurrentObstacle.OnTouchMove(location);
+                Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                CurrentPlayer.OnTouchMove(location);
 
             }
 
@@ -731,9 +723,8 @@ namespace BoxRush.Classes.GameInterface
 
                 if (m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
-                    Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                    Vector2 locationbefore = CurrentObstacle.Position();
-                    CurrentObstacle.SetPosition(locationbefore);
+                    Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                    CurrentPlayer.SetPosition(CurrentPlayer.Position());
                 }
 
 
@@ -744,8 +735,8 @@ namespace BoxRush.Classes.GameInterface
 
                 if (b_TouchInside)
                 {
-                    Player curObj = m_arrPlayer.ElementAt(IndexNumber);
-                    curObj.OnTouchEnded(location);
+                    Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                    CurrentPlayer.OnTouchEnded(location);
 
                     // Each successful drop counts one piece off. When the count reaches zero, the
                     // background sound stops, the countdown sound plays and timing starts.
@@ -763,7 +754,7 @@ namespace BoxRush.Classes.GameInterface
 
                     // The piece is added to the dropped list before it is removed here. RemoveAt
                     // shifts later pieces down, so IndexNumber now names the piece that followed.
-                    m_arrPlayerBody.Add(curObj);
+                    m_arrPlayerBody.Add(CurrentPlayer);
                     m_arrPlayer.RemoveAt(IndexNumber);
                 }
             }
@@ -787,8 +778,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 if (b_TouchInside && m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
-                    Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                    CurrentObstacle.playerOpacityLight();
+                    Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                    CurrentPlayer.playerOpacityLight();
                 }
 
                 mWorld.sethit(false);
@@ -797,8 +788,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 if (b_TouchInside && m_arrPlayer.Count() > 0 && IndexNumber < m_arrPlayer.Count())
                 {
-                    Player CurrentObstacle = m_arrPlayer.ElementAt(IndexNumber);
-                    CurrentObstacle.playerOpacityDark();
+                    Player CurrentPlayer = m_arrPlayer.ElementAt(IndexNumber);
+                    CurrentPlayer.playerOpacityDark();
                 }
             }
 
@@ -817,8 +808,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 for (int i = 0; i < m_arrPlayerBody.Count(); i++)
                 {
-                    Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                    CurrentObstacle.DestroyPlayer();
+                    Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                    CurrentPlayer.DestroyPlayer();
 
                     m_arrPlayerBody.RemoveAt(i);
                 }
@@ -831,8 +822,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 for (int i = 0; i < m_arrPlayerBody.Count(); i++)
                 {
-                    Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                    CurrentObstacle.DestroyPlayer();
+                    Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                    CurrentPlayer.DestroyPlayer();
 
                     m_arrPlayerBody.RemoveAt(i);
 
@@ -846,8 +837,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 for (int i = 0; i < m_arrPlayerBody.Count(); i++)
                 {
-                    Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                    CurrentObstacle.DestroyPlayer();
+                    Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                    CurrentPlayer.DestroyPlayer();
                     m_arrPlayerBody.RemoveAt(i);
 
                 }
@@ -861,8 +852,8 @@ namespace BoxRush.Classes.GameInterface
             {
                 for (int i = 0; i < m_arrPlayerBody.Count(); i++)
                 {
-                    Player CurrentObstacle = m_arrPlayerBody.ElementAt(i);
-                    CurrentObstacle.DestroyPlayer();
+                    Player CurrentPlayer = m_arrPlayerBody.ElementAt(i);
+                    CurrentPlayer.DestroyPlayer();
                     m_arrPlayerBody.RemoveAt(i);
                 }
 

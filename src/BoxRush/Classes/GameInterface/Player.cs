@@ -28,7 +28,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         float PTM_RATIO = 32.0f;
 
-        int iRandomBodyShape;
+        int iBodyShape;
         Texture2D bodyImage;
 
         Vector2 SpritePos;
@@ -59,7 +59,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         bool b_playerOpacity;
         Color transparentColor;
-        int RandomImageOnly;
+        int ImageShape;
 
         /// <summary>
         /// Checked before moving or dropping the image. OnTouchEnded always leaves it false, so the
@@ -88,7 +88,7 @@ namespace BoxRush.Classes.GameInterface
             bodyImage = _refGamePlayScreen.Load<Texture2D>(imgLocation);
 
             SpritePos = imgPos;
-            RandomImageOnly = BodyShape;
+            ImageShape = BodyShape;
             CreateImageOnly();
         }
         #endregion  
@@ -99,7 +99,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void CreateImageOnly()
         {
-            switch (RandomImageOnly)
+            switch (ImageShape)
             {
                  case 1:
                     CircleCurrSpritePos = SpritePos;
@@ -130,10 +130,10 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void CreateShapes()
         {
-            // OnUpdate switches on iRandomBodyShape, so until this runs it stays 0 and OnUpdate
+            // OnUpdate switches on iBodyShape, so until this runs it stays 0 and OnUpdate
             // does nothing. That keeps it from reading a body that does not exist yet.
-            iRandomBodyShape = RandomImageOnly;
-            switch (iRandomBodyShape)
+            iBodyShape = ImageShape;
+            switch (iBodyShape)
             {
                  case 1:
                     //CircleBody
@@ -254,43 +254,38 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void OnUpdate(GameTime gameTime)
         {
-            switch (iRandomBodyShape)
+            switch (iBodyShape)
             {
                  case 1:
-                    Vector2 CircleVector2;
-                    CircleVector2 = CircleBody.GetPosition();
+                    Vector2 CircleVector2 = CircleBody.GetPosition();
                     CircleCurrSpritePos = new Vector2(
-                     ((float)CircleVector2.X * PTM_RATIO), ((float)CircleVector2.Y * PTM_RATIO));
+                     CircleVector2.X * PTM_RATIO, CircleVector2.Y * PTM_RATIO);
                     // Writes back the angle the body already has.
-                    CircleBody.Rotation = (float)CircleBody.GetAngle();
+                    CircleBody.Rotation = CircleBody.GetAngle();
                     break;
                  case 2:
-                    Vector2 TriangleVector2;
-                    TriangleVector2 = TriangleBody.GetPosition();
+                    Vector2 TriangleVector2 = TriangleBody.GetPosition();
                     TriangleCurrSpritePos = new Vector2(
-                     ((float)TriangleVector2.X * PTM_RATIO), ((float)TriangleVector2.Y * PTM_RATIO));
-                    TriangleBody.Rotation = (float)TriangleBody.GetAngle();
+                     TriangleVector2.X * PTM_RATIO, TriangleVector2.Y * PTM_RATIO);
+                    TriangleBody.Rotation = TriangleBody.GetAngle();
                     break;
                  case 3:
-                    Vector2 InvertTriangleVector2;
-                    InvertTriangleVector2 = InvertTriangleBody.GetPosition();
+                    Vector2 InvertTriangleVector2 = InvertTriangleBody.GetPosition();
                     InvertTriangleCurrSpritePos = new Vector2(
-                     ((float)InvertTriangleVector2.X * PTM_RATIO), ((float)InvertTriangleVector2.Y * PTM_RATIO));
-                    InvertTriangleBody.Rotation = (float)InvertTriangleBody.GetAngle();
+                     InvertTriangleVector2.X * PTM_RATIO, InvertTriangleVector2.Y * PTM_RATIO);
+                    InvertTriangleBody.Rotation = InvertTriangleBody.GetAngle();
                     break;
                  case 4:
-                    Vector2 RectangleVector2;
-                    RectangleVector2 = RectangleBody.GetPosition();
+                    Vector2 RectangleVector2 = RectangleBody.GetPosition();
                     RectangleCurrSpritePos = new Vector2(
-                     ((float)RectangleVector2.X * PTM_RATIO), ((float)RectangleVector2.Y * PTM_RATIO));
-                    RectangleBody.Rotation = (float)RectangleBody.GetAngle();
+                     RectangleVector2.X * PTM_RATIO, RectangleVector2.Y * PTM_RATIO);
+                    RectangleBody.Rotation = RectangleBody.GetAngle();
                     break;
                  case 5:
-                    Vector2 SquareVector2;
-                    SquareVector2 = SquareBody.GetPosition();
+                    Vector2 SquareVector2 = SquareBody.GetPosition();
                     SquareCurrSpritePos = new Vector2(
-                     ((float)SquareVector2.X * PTM_RATIO), ((float)SquareVector2.Y * PTM_RATIO));
-                    SquareBody.Rotation = (float)SquareBody.GetAngle();
+                     SquareVector2.X * PTM_RATIO, SquareVector2.Y * PTM_RATIO);
+                    SquareBody.Rotation = SquareBody.GetAngle();
                     break;
              }
         }
@@ -308,133 +303,133 @@ namespace BoxRush.Classes.GameInterface
             // alpha by default.
             float alpha = _refGamePlayScreen.TransitionAlpha;
             transparentColor = new Color(0, 0, 0, 128);
-            switch (RandomImageOnly)
+            switch (ImageShape)
             {
                  case 1:
                     if (CircleBody != null)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(CircleCurrSpritePos.X, CircleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), (float)CircleBody.GetAngle(), new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, CircleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), CircleBody.GetAngle(), new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 
                         1.0f, SpriteEffects.None, 0.0f);
                     }
                     else if (CircleBody == null && !b_ResizeImage && !b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(CircleCurrSpritePos.X, CircleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), new Vector2(0.5f, 0.5f), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, CircleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), new Vector2(0.5f, 0.5f), 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (CircleBody == null && !b_playerOpacity && b_ResizeImage)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(CircleCurrSpritePos.X, CircleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, CircleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (CircleBody == null && b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(CircleCurrSpritePos.X, CircleCurrSpritePos.Y),
-                        null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, CircleCurrSpritePos,
+                        null, transparentColor, 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
                     }
                      break;
                  case 2:
                      if (TriangleBody != null)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(TriangleCurrSpritePos.X, TriangleCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), (float)TriangleBody.GetAngle(), new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, TriangleCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), TriangleBody.GetAngle(), new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 
                          1.0f, SpriteEffects.None, 0.0f);
                      }
                      else if (TriangleBody == null && !b_ResizeImage && !b_playerOpacity)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(TriangleCurrSpritePos.X, TriangleCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), new Vector2(0.5f, 0.5f), 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, TriangleCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), new Vector2(0.5f, 0.5f), 
                          SpriteEffects.None, 0.0f);
                      }
                      else if (TriangleBody == null && !b_playerOpacity && b_ResizeImage)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(TriangleCurrSpritePos.X, TriangleCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, TriangleCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, 
                          SpriteEffects.None, 0.0f);
                      }
                      else if (TriangleBody == null && b_playerOpacity)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(TriangleCurrSpritePos.X, TriangleCurrSpritePos.Y),
-                         null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, TriangleCurrSpritePos,
+                         null, transparentColor, 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
                      }
                      break;
                  case 3:
                     if (InvertTriangleBody != null)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(InvertTriangleCurrSpritePos.X, InvertTriangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), (float)InvertTriangleBody.GetAngle(), new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, InvertTriangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), InvertTriangleBody.GetAngle(), new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 
                         1.0f, SpriteEffects.None, 0.0f);
                     }
                     else if (InvertTriangleBody == null && !b_ResizeImage && !b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(InvertTriangleCurrSpritePos.X, InvertTriangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), new Vector2(0.5f, 0.5f), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, InvertTriangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), new Vector2(0.5f, 0.5f), 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (InvertTriangleBody == null && !b_playerOpacity && b_ResizeImage)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(InvertTriangleCurrSpritePos.X, InvertTriangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, InvertTriangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (InvertTriangleBody == null && b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(InvertTriangleCurrSpritePos.X, InvertTriangleCurrSpritePos.Y),
-                        null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, InvertTriangleCurrSpritePos,
+                        null, transparentColor, 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
                     }
                      break;
                  case 4:
                     if (RectangleBody != null)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(RectangleCurrSpritePos.X, RectangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), (float)RectangleBody.GetAngle(), new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, RectangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), RectangleBody.GetAngle(), new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 
                         1.0f, SpriteEffects.None, 0.0f);
                     }
                     else if (RectangleBody == null && !b_ResizeImage && !b_playerOpacity)
                     {
                         // The rectangle preview is squeezed to 30 % width and 50 % height, not the
                         // uniform 50 % the other shapes use.
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(RectangleCurrSpritePos.X, RectangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), new Vector2(0.3f, 0.5f), 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, RectangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), new Vector2(0.3f, 0.5f), 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (RectangleBody == null && b_ResizeImage && !b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(RectangleCurrSpritePos.X, RectangleCurrSpritePos.Y),
-                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, RectangleCurrSpritePos,
+                        null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, 
                         SpriteEffects.None, 0.0f);
                     }
                     else if (RectangleBody == null && b_playerOpacity)
                     {
-                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(RectangleCurrSpritePos.X, RectangleCurrSpritePos.Y),
-                        null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);
+                        _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, RectangleCurrSpritePos,
+                        null, transparentColor, 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
                     }
                      break;
                  case 5:
                      if (SquareBody != null)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(SquareCurrSpritePos.X, SquareCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), (float)SquareBody.GetAngle(), new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, SquareCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), SquareBody.GetAngle(), new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 
                          1.0f, SpriteEffects.None, 0.0f);
                      }
                      else if (SquareBody == null && !b_ResizeImage && !b_playerOpacity)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(SquareCurrSpritePos.X, SquareCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), new Vector2(0.5f, 0.5f), 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, SquareCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), new Vector2(0.5f, 0.5f), 
                          SpriteEffects.None, 0.0f);
                      }
                      else if (SquareBody == null && !b_playerOpacity && b_ResizeImage)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(SquareCurrSpritePos.X, SquareCurrSpritePos.Y),
-                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, 
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, SquareCurrSpritePos,
+                         null, new Color(alpha, alpha, alpha, alpha), 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, 
                          SpriteEffects.None, 0.0f);
                      }
                      else if (SquareBody == null && b_playerOpacity)
                      {
-                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, new Vector2(SquareCurrSpritePos.X, SquareCurrSpritePos.Y),
-                         null, transparentColor, 0f, new Vector2((float)(bodyImage.Width / 2), (float)(bodyImage.Height / 2)), 1.0f, SpriteEffects.None, 0.0f);
+                         _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(bodyImage, SquareCurrSpritePos,
+                         null, transparentColor, 0f, new Vector2(bodyImage.Width / 2, bodyImage.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
                      }
                      break;
              }
@@ -460,7 +455,7 @@ namespace BoxRush.Classes.GameInterface
 
         #endregion
 
-        //Get and Set postion , used to keep player within boundries
+        //Get and Set position , used to keep player within boundries
         public Vector2 Position()
         {
             // Returns the drop or spawn position, not the simulated body position. Once the body
@@ -476,17 +471,17 @@ namespace BoxRush.Classes.GameInterface
         /// Player position set method.
         /// Resets the image size and opacity flags to their defaults before placing the image.
         /// </summary>
-        /// <param name="postion"></param>
-        public void SetPosition(Vector2 postion)
+        /// <param name="position"></param>
+        public void SetPosition(Vector2 position)
         {
             //Resetin the default values
             b_ResizeImage = false;
             b_playerOpacity = false;
 
-            switch (RandomImageOnly)
+            switch (ImageShape)
             {
                  case 1:
-                    CircleCurrSpritePos = postion;
+                    CircleCurrSpritePos = position;
 
                     // Strictly greater than: exactly y = 150 still counts as above the line and is
                     // drawn reduced.
@@ -501,7 +496,7 @@ namespace BoxRush.Classes.GameInterface
 
                     break;
                  case 2:
-                    TriangleCurrSpritePos = postion;
+                    TriangleCurrSpritePos = position;
 
                     if (TriangleCurrSpritePos.Y > 150)
                     {
@@ -513,7 +508,7 @@ namespace BoxRush.Classes.GameInterface
                     }
                     break;
                  case 3:
-                    InvertTriangleCurrSpritePos = postion;
+                    InvertTriangleCurrSpritePos = position;
 
                     if (InvertTriangleCurrSpritePos.Y > 150)
                     {
@@ -526,7 +521,7 @@ namespace BoxRush.Classes.GameInterface
 
                     break;
                  case 4:
-                    RectangleCurrSpritePos = postion;
+                    RectangleCurrSpritePos = position;
 
                     if (RectangleCurrSpritePos.Y > 150)
                     {
@@ -539,7 +534,7 @@ namespace BoxRush.Classes.GameInterface
 
                     break;
                  case 5:
-                    SquareCurrSpritePos = postion;
+                    SquareCurrSpritePos = position;
 
                     if (SquareCurrSpritePos.Y > 150)
                     {
@@ -565,10 +560,10 @@ namespace BoxRush.Classes.GameInterface
         {
             if (!b_ImageTouch)
             {
-                switch (RandomImageOnly)
+                switch (ImageShape)
                 {
                      case 1:
-                        CircleCurrSpritePos = new Vector2(location.X, location.Y);
+                        CircleCurrSpritePos = location;
                         if (CircleCurrSpritePos.Y > 150)
                         {
                             b_ResizeImage = true;
@@ -581,7 +576,7 @@ namespace BoxRush.Classes.GameInterface
 
                          break;
                      case 2:
-                        TriangleCurrSpritePos = new Vector2(location.X, location.Y);
+                        TriangleCurrSpritePos = location;
                         if (TriangleCurrSpritePos.Y > 150)
                         {
                             b_ResizeImage = true;
@@ -592,7 +587,7 @@ namespace BoxRush.Classes.GameInterface
                         }
                          break;
                      case 3:
-                        InvertTriangleCurrSpritePos = new Vector2(location.X, location.Y);
+                        InvertTriangleCurrSpritePos = location;
                         if (InvertTriangleCurrSpritePos.Y > 150)
                         {
                             b_ResizeImage = true;
@@ -603,7 +598,7 @@ namespace BoxRush.Classes.GameInterface
                         }
                          break;
                      case 4:
-                        RectangleCurrSpritePos = new Vector2(location.X, location.Y);
+                        RectangleCurrSpritePos = location;
                         if (RectangleCurrSpritePos.Y > 150)
                         {
                             b_ResizeImage = true;
@@ -614,7 +609,7 @@ namespace BoxRush.Classes.GameInterface
                         }
                          break;
                      case 5:
-                        SquareCurrSpritePos = new Vector2(location.X, location.Y);
+                        SquareCurrSpritePos = location;
                         if (SquareCurrSpritePos.Y > 150)
                         {
                             b_ResizeImage = true;

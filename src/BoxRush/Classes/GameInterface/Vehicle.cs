@@ -41,22 +41,22 @@ namespace BoxRush.Classes.GameInterface
         private int WheelSpritePosInXDir;
         private int WheelSpritePosInYDir = 410;
         private int _Speed;
-        private bool b_Speed, b_Break;
+        private bool b_Speed, b_Brake;
         private int calculatingSpeed;
         private bool FirstTimeStartTrolley;
         private int AccelerationSlow;
-        private bool b_SetVelocityForSpeed;
+        private bool b_SetVelocityForStop;
         
         /// <summary>
-        /// RightWheelPos is the left wheel's starting x in pixels. The right wheel starts 100 px
+        /// LeftWheelPos is the left wheel's starting x in pixels. The right wheel starts 100 px
         /// further right.
         /// </summary>
-        public Vehicle(GamePlayScreen curGamePlayScreen,int RightWheelPos)
+        public Vehicle(GamePlayScreen curGamePlayScreen,int LeftWheelPos)
         {
             _refGamePlayScreen = curGamePlayScreen;
             mWorld =_refGamePlayScreen.getWorld();
             
-            WheelSpritePosInXDir = RightWheelPos;
+            WheelSpritePosInXDir = LeftWheelPos;
             LeftWheelImage = _refGamePlayScreen.Load<Texture2D>("Content/Images/rearwheel");
             RightWheelImage = _refGamePlayScreen.Load<Texture2D>("Content/Images/rearwheel");
             WoodenImage = _refGamePlayScreen.Load<Texture2D>("Content/Images/woodenBase");
@@ -70,8 +70,8 @@ namespace BoxRush.Classes.GameInterface
             RightWheel();
             DistanceJointsBetweenLeftAndRightWheel();
             WoodenBase();
-            DistanceJointBetweenLeftWheelAndWoodenBaseJoint();
-            DistanceBetweenRightWheelAndWoodenBaseJoint();
+            RevoluteJointBetweenLeftWheelAndWoodenBase();
+            RevoluteJointBetweenRightWheelAndWoodenBase();
         }
          public void LeftWheel()
         {
@@ -139,11 +139,11 @@ namespace BoxRush.Classes.GameInterface
 
             // Written every update, so the base's vertical velocity is reset to 0 each frame. The
             // speed used here is the one left by the previous update.
-            WoodenBody.SetLinearVelocity(new Vector2((float)_Speed, 0));
+            WoodenBody.SetLinearVelocity(new Vector2(_Speed, 0));
             SetCamPos();
             // Coasting: with no acceleration and no stop request, speed drops by 1 every 6
             // updates. Returning at 0 also skips the brake step.
-            if (b_Speed == false && b_SetVelocityForSpeed == false)
+            if (b_Speed == false && b_SetVelocityForStop == false)
             {
                 if (_Speed == 0)
                     return;
@@ -157,7 +157,7 @@ namespace BoxRush.Classes.GameInterface
 
             // Braking takes 1 per update. At 0 the base is halted and the update ends. Coasting
             // and braking can both apply in one update.
-            if (b_Break == true && b_SetVelocityForSpeed==false)
+            if (b_Brake == true && b_SetVelocityForStop==false)
             {
                 if (_Speed == 0)
                 {
@@ -167,7 +167,7 @@ namespace BoxRush.Classes.GameInterface
                     _Speed -= 1;
             }
             // Stop mode ignores touch and takes 1 per update until 0, then halts the base.
-            if (b_SetVelocityForSpeed == true)
+            if (b_SetVelocityForStop == true)
             {
                 _Speed -= 1;
                 if (_Speed <= 0)
@@ -188,7 +188,7 @@ namespace BoxRush.Classes.GameInterface
                 // The origin at the image centre matches the body position, which is the body's
                 // centre.
                 _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(LeftWheelImage,
-                    new Vector2(LeftWheelCurrPos.X,LeftWheelCurrPos.Y), null,
+                    LeftWheelCurrPos, null,
                     new Color(tranAlpha, tranAlpha, tranAlpha, tranAlpha),
                     LeftWheelBody.GetAngle(), new Vector2(LeftWheelImage.Width / 2, LeftWheelImage.Height / 2), 1,
                     SpriteEffects.None, -3f);
@@ -197,7 +197,7 @@ namespace BoxRush.Classes.GameInterface
             if (RightWheelImage != null)
             {
                 _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(RightWheelImage,
-                    new Vector2(RightWheelCurrPos.X, RightWheelCurrPos.Y), null,
+                    RightWheelCurrPos, null,
                     new Color(tranAlpha, tranAlpha, tranAlpha, tranAlpha),
                     RightWheelBody.GetAngle(), new Vector2(RightWheelImage.Width / 2, RightWheelImage.Height / 2), 1,
                     SpriteEffects.None, -3f);
@@ -205,7 +205,7 @@ namespace BoxRush.Classes.GameInterface
             if (WoodenImage != null)
             {
                 _refGamePlayScreen.ScreenManager.SpriteBatch.Draw(WoodenImage,
-                    new Vector2(WoodenSpriteCurrPos.X, WoodenSpriteCurrPos.Y), null,
+                    WoodenSpriteCurrPos, null,
                     new Color(tranAlpha, tranAlpha, tranAlpha, tranAlpha),
                     WoodenBody.GetAngle(),
                     new Vector2(WoodenImage.Width / 2, WoodenImage.Height / 2), 1,
@@ -218,22 +218,20 @@ namespace BoxRush.Classes.GameInterface
             jointDef.length = 100;
             // Initialize takes the length from the two anchors, the wheels' starting centres: 100
             // px apart gives 3.125 units.
-            jointDef.Initialize(LeftWheelBody, RightWheelBody, new Vector2(LeftWheelBodyDef.position.X, LeftWheelBodyDef.position.Y), new Vector2(RightWheelBodyDef.position.X, RightWheelBodyDef.position.Y));
+            jointDef.Initialize(LeftWheelBody, RightWheelBody, LeftWheelBodyDef.position, RightWheelBodyDef.position);
             mWorld.CreateJoint(jointDef);
         }
-        public void DistanceJointBetweenLeftWheelAndWoodenBaseJoint()
+        public void RevoluteJointBetweenLeftWheelAndWoodenBase()
         {
             RevoluteJointDef jointDef = new RevoluteJointDef();
             // Pinned at the wheel centre, so the wheel spins freely under the base.
-            jointDef.Initialize(LeftWheelBody, WoodenBody, new Vector2(LeftWheelBodyDef.position.X,
-                LeftWheelBodyDef.position.Y));
+            jointDef.Initialize(LeftWheelBody, WoodenBody, LeftWheelBodyDef.position);
             mWorld.CreateJoint(jointDef);
         }
-        public void DistanceBetweenRightWheelAndWoodenBaseJoint()
+        public void RevoluteJointBetweenRightWheelAndWoodenBase()
         {
             RevoluteJointDef jointDef = new RevoluteJointDef();
-            jointDef.Initialize(RightWheelBody, WoodenBody, new Vector2(RightWheelBodyDef.position.X,
-                RightWheelBodyDef.position.Y));
+            jointDef.Initialize(RightWheelBody, WoodenBody, RightWheelBodyDef.position);
             mWorld.CreateJoint(jointDef);
         }
         public Body getBody()
@@ -260,7 +258,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void OnTouchBegan(Vector2 location)
         {
-            if (b_SetVelocityForSpeed == true)
+            if (b_SetVelocityForStop == true)
                 return;
             if (location.X > 400 && FirstTimeStartTrolley == true)
             {
@@ -271,14 +269,14 @@ namespace BoxRush.Classes.GameInterface
         }
         public void OnTouchMove(Vector2 location)
         {
-            if (b_SetVelocityForSpeed == true)
+            if (b_SetVelocityForStop == true)
                 return;
 
             // Every fifth move event on the right half adds 1 to speed, capped at 50.
             calculatingSpeed++;
             if (location.X > 400 && b_Speed == true)
             {
-                b_Break = false;
+                b_Brake = false;
                 if (_Speed >= 50)
                 {
                     _Speed = 50;
@@ -297,7 +295,7 @@ namespace BoxRush.Classes.GameInterface
             }
             else if (location.X < 400 && b_Speed == false)
             {
-                b_Break = true;
+                b_Brake = true;
             }
         }
         /// <summary>
@@ -307,8 +305,8 @@ namespace BoxRush.Classes.GameInterface
         {
             if (b_Speed == true && location.X > 400)
                 b_Speed = false;
-            if (location.X < 400 && b_Break == true)
-                b_Break = false;
+            if (location.X < 400 && b_Brake == true)
+                b_Brake = false;
             calculatingSpeed = 0;
         }
         public void vehicleStart()
@@ -323,9 +321,8 @@ namespace BoxRush.Classes.GameInterface
         {
             if (FirstTimeStartTrolley == true)
             {
-                FirstTimeStartTrolley = true;
-                b_Break = false;
-                b_SetVelocityForSpeed = false;
+                b_Brake = false;
+                b_SetVelocityForStop = false;
             }
         }
         /// <summary>
@@ -333,7 +330,7 @@ namespace BoxRush.Classes.GameInterface
         /// </summary>
         public void SetVelocityForStop()
         {
-            b_SetVelocityForSpeed = true;
+            b_SetVelocityForStop = true;
         }
 
         /// <summary>

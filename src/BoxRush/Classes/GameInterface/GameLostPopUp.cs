@@ -73,21 +73,21 @@ namespace BoxRush.Classes.GameInterface
             // The name must match a public instance method with no parameters on the runtime type
             // of the menu. If it does not, GetMethod returns null and selecting the option throws.
             callback1 = _refGameMenu.GetType().GetMethod(mCallBack1);
-            m_Option1.Selected += new EventHandler<PlayerIndexEventArgs>(OnOption1Selected);
+            m_Option1.Selected += OnOption1Selected;
             MenuEntries.Add(m_Option1);
 
             //Second option
             m_Option2 = new MenuEntry(mStrOption2, mStrOption2, this);
             m_Option2.Position = mOption2Pos;
             callback2 = _refGameMenu.GetType().GetMethod(mCallBack2);
-            m_Option2.Selected += new EventHandler<PlayerIndexEventArgs>(OnOption2Selected);
+            m_Option2.Selected += OnOption2Selected;
             MenuEntries.Add(m_Option2);
 
             //Score label
             mScoreLabel = new MenuEntry("", Color.Black);
-            mScoreLabel.Position = new Vector2(ScorelabelPos.X, ScorelabelPos.Y);
+            mScoreLabel.Position = ScorelabelPos;
             MenuEntries.Add(mScoreLabel);
-            CurrrentScore();
+            CurrentScore();
 
             // Marks this screen as a popup, so the screen manager keeps drawing the screens
             // beneath it.
@@ -105,7 +105,7 @@ namespace BoxRush.Classes.GameInterface
             callback2.Invoke(_refGameMenu, null);
         }
 
-        public void CurrrentScore()
+        public void CurrentScore()
         {
             int Score = _refGameMenu.LevelCompleteScoreCount();
             // The score is read once while the popup loads; later changes do not update the label.

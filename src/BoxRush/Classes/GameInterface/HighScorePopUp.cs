@@ -71,10 +71,10 @@ namespace BoxRush.Classes.GameInterface
             MenuEntries.Add(m_Option1);
 
             mScoreLabel = new MenuEntry("", Color.Black);
-            mScoreLabel.Position =new Vector2( ScorelabelPos.X, ScorelabelPos.Y);
+            mScoreLabel.Position =ScorelabelPos;
             MenuEntries.Add(mScoreLabel);
             // Must follow the label's creation. The high score is read only once per load.
-            CurrrentScore();
+            CurrentScore();
 
             IsPopup = true;
         }
@@ -92,7 +92,7 @@ namespace BoxRush.Classes.GameInterface
             callback1.Invoke(_refGameMenu,null);
         }
 
-        public void CurrrentScore()
+        public void CurrentScore()
         {
             int score = _refGameMenu.getHighScore();
             // Turns the int into label text: 980 becomes "980".

@@ -88,9 +88,9 @@ namespace BoxRush.Classes.GameInterface
             MenuEntries.Add(m_Option1);
 
             mScoreLabel = new MenuEntry("", Color.Black);
-            mScoreLabel.Position = new Vector2(ScorelabelPos.X, ScorelabelPos.Y);
+            mScoreLabel.Position = ScorelabelPos;
             MenuEntries.Add(mScoreLabel);
-            CurrrentScore();
+            CurrentScore();
             // As a pop-up, the game screen underneath stays drawn and is not transitioned off.
             IsPopup = true;
         }
@@ -105,7 +105,7 @@ namespace BoxRush.Classes.GameInterface
         {
             callback1.Invoke(_refGameMenu, null);
         }
-        public void CurrrentScore()
+        public void CurrentScore()
         {
             // The score is read once, at load; later changes are not shown.
             int _score = _refGameMenu.LevelCompleteScoreCount();

@@ -98,14 +98,14 @@ namespace BoxRush.Classes.GameInterface
             MenuEntries.Add(m_Option3);
 
 
-            // The label starts empty and CurrrentScore fills it, so the label must exist before
+            // The label starts empty and CurrentScore fills it, so the label must exist before
             // that call.
             mScoreLabel = new MenuEntry("", Color.Black);
-            mScoreLabel.Position =new Vector2( ScorelabelPos.X, ScorelabelPos.Y);
+            mScoreLabel.Position =ScorelabelPos;
             MenuEntries.Add(mScoreLabel);
             // The score is read once per load, so later changes are not shown until LoadContent
             // runs again.
-            CurrrentScore();
+            CurrentScore();
 
             // Marks this screen as a pop-up, so the screen beneath stays on the stack behind it.
             IsPopup = true;
@@ -134,7 +134,7 @@ namespace BoxRush.Classes.GameInterface
             callback3.Invoke(_refGameMenu,null);
         }
 
-        public void CurrrentScore()
+        public void CurrentScore()
         {
             int score = _refGameMenu.LevelCompleteScoreCount();
             // Appending "" turns the int into text: 1250 becomes "1250".

@@ -110,11 +110,11 @@ namespace BoxRush.Classes.GameInterface
             m_Option2.Selected += OnOption2Selected;
             MenuEntries.Add(m_Option2);
 
-            // The label starts empty; CurrrentScore fills it in once it has been added.
+            // The label starts empty; CurrentScore fills it in once it has been added.
             mScoreLabel = new MenuEntry("", Color.Black);
-            mScoreLabel.Position = new Vector2(ScorelabelPos.X, ScorelabelPos.Y);
+            mScoreLabel.Position = ScorelabelPos;
             MenuEntries.Add(mScoreLabel);
-            CurrrentScore();
+            CurrentScore();
             // As a pop-up, the game screen underneath stays drawn and is not transitioned off.
             IsPopup = true;
         }
@@ -135,7 +135,7 @@ namespace BoxRush.Classes.GameInterface
             // A null argument array matches the required parameterless method.
             callback2.Invoke(_refGameMenu, null);
         }
-        public void CurrrentScore()
+        public void CurrentScore()
         {
             // The score is read once, at load; later changes are not shown.
             int _score = _refGameMenu.LevelCompleteScoreCount();

@@ -138,8 +138,7 @@ namespace GameStateManagement
         {
             // Swaps the two images and shows the new normal one, which is the former selected
             // image. Calling it twice restores the original pair.
-            Texture2D temp = null;
-            temp = m_texNormal;
+            Texture2D temp = m_texNormal;
             m_texNormal = m_texSelected;
             m_texSelected = temp;
             m_texActive = m_texNormal;
@@ -188,10 +187,7 @@ namespace GameStateManagement
                                  GameTime gameTime)
         {
             isSelected = false;
-            Color color = isSelected ? Color.White : Color.White;
-
-            double time = gameTime.TotalGameTime.TotalSeconds;
-            Math.Sin(time * 6);
+            Color color = Color.White;
 
             // Multiplying a Color by 0.9 scales all four channels, alpha included, so White
             // becomes about (230,230,230,230). This colour is used only for image entries.

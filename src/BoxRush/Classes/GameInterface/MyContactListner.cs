@@ -84,8 +84,6 @@ namespace BoxRush.Classes.GameInterface
 
         public virtual void PostSolve(Contact contact, ref ContactImpulse impulse)
         {
-            contact.GetFixtureA();
-            contact.GetFixtureB();
         }
 
         public virtual void PreSolve(Contact contact, ref Manifold oldManifold)

@@ -52,7 +52,7 @@ namespace BoxRush.Classes.GameInterface
             //defining a bodydef.
             BodyDef bodyDef = new BodyDef();
             bodyDef.type = BodyType.Dynamic;
-            bodyDef.position = new Vector2(_refPos.X, _refPos.Y);
+            bodyDef.position = _refPos;
 
        
             //now defining a shape
@@ -160,8 +160,7 @@ namespace BoxRush.Classes.GameInterface
             // Held events with no joint, before a touch began or after it ended, are ignored.
             if (joint != null)
             {
-                Vector2 _tempvec = new Vector2(location.X/32.0f , location.Y/32.0f);
-                joint.SetTarget(_tempvec);
+                joint.SetTarget(new Vector2(location.X/32.0f , location.Y/32.0f));
             }
         }
 

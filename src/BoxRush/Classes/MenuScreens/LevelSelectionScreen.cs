@@ -59,13 +59,13 @@ namespace BoxRush.Classes.MenuScreens
                     // when pressed. If numLevelsUnLocked is 0, every button is locked.
                     if (lvl <= data.numLevelsUnLocked)
                     {
-                        LevelButton = new MenuEntry(string.Format("Content/newlevel/Unlocklvl{0}",i+1+j*8), string.Format("Content/newlevel/Unlocklvl{0}", i+1+j*8), this);
+                        LevelButton = new MenuEntry(string.Format("Content/newlevel/Unlocklvl{0}", lvl), string.Format("Content/newlevel/Unlocklvl{0}", lvl), this);
                         LevelButton.Selected += OnLevelSelected;
                         
                     }
                     else
                     {
-                        LevelButton = new MenuEntry(string.Format("Content/newlevel/locklvl{0}", i+1+j*8), string.Format("Content/newlevel/locklvl{0}", i + 1 + j * 8), this);
+                        LevelButton = new MenuEntry(string.Format("Content/newlevel/locklvl{0}", lvl), string.Format("Content/newlevel/locklvl{0}", lvl), this);
                     }                   
                     // Buttons are spaced 90 apart horizontally and 75 apart vertically. The last
                     // one, i=7, j=4, lands at (680, 380).

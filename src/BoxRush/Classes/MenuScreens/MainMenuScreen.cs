@@ -144,8 +144,7 @@ namespace BoxRush.Classes.MenuScreens
         {
             // The level list is added before this screen exits, so the screen stack is never
             // empty.
-            LevelSelectionScreen _level = new LevelSelectionScreen();
-            ScreenManager.AddScreen(_level, null);
+            ScreenManager.AddScreen(new LevelSelectionScreen(), null);
             ExitScreen();
         }
 

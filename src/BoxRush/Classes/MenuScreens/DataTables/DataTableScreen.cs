@@ -245,8 +245,6 @@ namespace BoxRush.Classes.MenuScreens.DataTables
 
                 int YPadding = 0;
 
-                int startCell = (int)(_scrolledoffset / (_cellHeight + YPadding));
-
                 tmpVec.Y -= _scrolledoffset;
 
                 int noDrawnrows = 0;
@@ -345,18 +343,9 @@ namespace BoxRush.Classes.MenuScreens.DataTables
                                 
                                 selected = true;
 
-                                float yy = gesture.Position.Y - _position.Y;
-
-                                int startCell = (int)(_scrolledoffset / 50);
-
-                                float selNdex = yy + _scrolledoffset;
-
-
-                                float testindex = selNdex / 75;
-
                                  // Example at offset 0: a tap at y 315 gives 115 / 75 = 1, the row
                                  // of item 1.
-                                 m_iSelectedIndex = (int)(testindex);
+                                 m_iSelectedIndex = (int)((gesture.Position.Y - _position.Y + _scrolledoffset) / _cellHeight);
 
                                 int maxListSize = 40;
                                 // Indices above 40, or past the last item, start no countdown.
@@ -374,16 +363,15 @@ namespace BoxRush.Classes.MenuScreens.DataTables
                         {
                             m_TouchStartPos = gesture.Position;
                         }
-                        float _scrolledOffst = _scrolledoffset;
                         // Moving the finger down lowers the offset, so the content follows the
                         // finger.
-                        _scrolledOffst += -(gesture.Position.Y - m_TouchStartPos.Y);
+                        float scrolledOffset = _scrolledoffset - (gesture.Position.Y - m_TouchStartPos.Y);
                         // This gives speed in px/s: a 10 px downward move in a 0.033 s frame gives
                         // about -303.
                         m_curscrollingSpeed =-((gesture.Position.Y - m_TouchStartPos.Y)/ m_fdeltaTime);
 
                         
-                        SetScrollOffset( _scrolledOffst);
+                        SetScrollOffset(scrolledOffset);
                         // The start moves with each sample, so every delta is measured per sample.
                         m_TouchStartPos = gesture.Position;
                         break;

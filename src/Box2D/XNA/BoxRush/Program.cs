@@ -1,6 +1,9 @@
 #region Using Statements
 using System;
 using Microsoft.Xna.Framework;
+using Box2D.XNA.BoxRush.Framework;
+using BoxRush.Classes.GameInterface;
+using BoxRush.Classes.MenuScreens;
 #endregion
 namespace Box2D.XNA.BoxRush
 {
@@ -40,7 +43,7 @@ namespace Box2D.XNA.BoxRush
 
         //Profile Data;
 
-        global::BoxRush.Classes.GameInterface.UserProfileData data;
+        UserProfileData data;
 
 
         #endregion
@@ -48,7 +51,7 @@ namespace Box2D.XNA.BoxRush
         #region Test
 
 
-        Box2D.XNA.BoxRush.Framework.IEventTrace et;
+        IEventTrace et;
 
         #endregion Test
         #region Visual
@@ -59,7 +62,7 @@ namespace Box2D.XNA.BoxRush
         Microsoft.Xna.Framework.Input.GamePadState oldGamePad;
         #endregion Input
         #region Settings
-        Box2D.XNA.BoxRush.Framework.PhySettings settings = new Box2D.XNA.BoxRush.Framework.PhySettings();
+        PhySettings settings = new PhySettings();
         #endregion Settings
         #region Camera
         int width = m_BackBufferWidth;
@@ -80,7 +83,7 @@ namespace Box2D.XNA.BoxRush
             graphics.PreferredBackBufferHeight = m_BackBufferHeight;
             graphics.PreferredBackBufferWidth = m_BackBufferWidth;
 
-            global::BoxRush.Classes.GameInterface.FpsCounter fpsCounter = new global::BoxRush.Classes.GameInterface.FpsCounter(this);
+            FpsCounter fpsCounter = new FpsCounter(this);
             base.Components.Add(fpsCounter);
             fpsCounter.Enabled = true;
 
@@ -103,12 +106,12 @@ namespace Box2D.XNA.BoxRush
             // each frame.
             this.Components.Add(mScreenManager);
             //Add Loading Screen
-            mScreenManager.AddScreen(new global::BoxRush.Classes.MenuScreens.LoadingScreen(), null);
+            mScreenManager.AddScreen(new LoadingScreen(), null);
            
             
 
             //Initialize Audio;
-            global::BoxRush.Classes.GameInterface.AudioManager.Initialize(this); //Init the Audio
+            AudioManager.Initialize(this); //Init the Audio
 
         }
 
@@ -120,8 +123,8 @@ namespace Box2D.XNA.BoxRush
             base.Initialize();
 
             //Create EventTrace;
-            et = new Box2D.XNA.BoxRush.Framework.EventTrace(this);
-            Box2D.XNA.BoxRush.Framework.TraceEvents.Register(et);
+            et = new EventTrace(this);
+            TraceEvents.Register(et);
 
         }
 
@@ -132,7 +135,7 @@ namespace Box2D.XNA.BoxRush
         protected override void LoadContent()
         {
 
-            data = new global::BoxRush.Classes.GameInterface.UserProfileData();
+            data = new UserProfileData();
             // Every launch sets FirstTimeLaunch to 1 before the profile write.
             data.FirstTimeLaunch = 1;
             data.WriteProfileDataToIsolatedStorage();
@@ -147,20 +150,20 @@ namespace Box2D.XNA.BoxRush
                         
 
             //Loading Sound Effects
-            global::BoxRush.Classes.GameInterface.AudioManager.Initialize(this);
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/click");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/levelcomplete");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/background");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/gameover");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/mainbg");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/touch");
-            global::BoxRush.Classes.GameInterface.AudioManager.LoadSound("Content/Sound/321go");
+            AudioManager.Initialize(this);
+            AudioManager.LoadSound("Content/Sound/click");
+            AudioManager.LoadSound("Content/Sound/levelcomplete");
+            AudioManager.LoadSound("Content/Sound/background");
+            AudioManager.LoadSound("Content/Sound/gameover");
+            AudioManager.LoadSound("Content/Sound/mainbg");
+            AudioManager.LoadSound("Content/Sound/touch");
+            AudioManager.LoadSound("Content/Sound/321go");
 
 
             // Init debug drawing.
-            Box2D.XNA.BoxRush.Framework.DebugDraw._device = GraphicsDevice;
-            Box2D.XNA.BoxRush.Framework.DebugDraw._batch = spriteBatch;
-            Box2D.XNA.BoxRush.Framework.DebugDraw._font = spriteFont;
+            DebugDraw._device = GraphicsDevice;
+            DebugDraw._batch = spriteBatch;
+            DebugDraw._font = spriteFont;
 
 
 

@@ -92,7 +92,7 @@ namespace BoxRush.Classes.MenuScreens
             AudioManager.PlaySound("Content/Sound/click");
             
             MenuEntry l_pMenu = (MenuEntry)sender;
-            Level = (int)l_pMenu.Tag + 1;
+            Level = l_pMenu.Tag + 1;
             GamePlayScreen gpScreen = new GamePlayScreen(Level);
                     
             InGameMenuScreen InGamescreen = new InGameMenuScreen(Level);

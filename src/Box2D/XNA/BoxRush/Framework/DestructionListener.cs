@@ -2,7 +2,7 @@ namespace Box2D.XNA.BoxRush.Framework
 {
     public class DestructionListener : IDestructionListener
     {
-        public PhysicsHelper test;
+        public PhysicsHelper physicsHelper;
 
         #region IDestructionListener Members
 
@@ -12,19 +12,19 @@ namespace Box2D.XNA.BoxRush.Framework
         }
 
         /// <summary>
-        /// Box2D calls this when a joint is destroyed implicitly, such as along with its body. test
-        /// must be set before that happens.
+        /// Box2D calls this when a joint is destroyed implicitly, such as along with its body.
+        /// physicsHelper must be set before that happens.
         /// </summary>
         public void SayGoodbye(Joint joint)
         {
             // A destroyed mouse joint is only cleared here. All other joints go to JointDestroyed.
-            if(test._mouseJoint == joint)
+            if(physicsHelper._mouseJoint == joint)
             {
-                test._mouseJoint = null;
+                physicsHelper._mouseJoint = null;
             }
             else
             {
-                test.JointDestroyed(joint);
+                physicsHelper.JointDestroyed(joint);
             }
         }
 

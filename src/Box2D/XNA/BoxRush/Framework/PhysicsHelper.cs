@@ -21,7 +21,7 @@ namespace Box2D.XNA.BoxRush.Framework
             _world = new World(new Vector2(0.0f, 10.0f));
 
             _destructionListener = new DestructionListener();
-            _destructionListener.test = this;
+            _destructionListener.physicsHelper = this;
             _world.DestructionListener = _destructionListener;
         }
 

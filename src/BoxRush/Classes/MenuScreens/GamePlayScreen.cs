@@ -321,12 +321,12 @@ namespace BoxRush.Classes.MenuScreens
             // The value is truncated to an int, giving a type from 1 to 4 if RandomFloat stays
             // below its upper bound; type 4 (the raised single obstacle) is rerolled into 1 to 3
             // before level 35.
-            int userNum = (int)Box2D.XNA.BoxRush.Framework.Rand.RandomFloat(1, 5);
-            if (userNum == 4 && m_iCurrLevel < 35)
+            int obstacleType = (int)Rand.RandomFloat(1, 5);
+            if (obstacleType == 4 && m_iCurrLevel < 35)
             {
-                userNum = (int)Box2D.XNA.BoxRush.Framework.Rand.RandomFloat(1, 4);
+                obstacleType = (int)Rand.RandomFloat(1, 4);
             }           
-            switch (userNum)
+            switch (obstacleType)
             {
                 case 1:
                     GroundObstacle obstacle = new GroundObstacle(this, m_iCurrLevel, new Vector2(position, GroundObstacleInYDir), 1);
@@ -712,9 +712,6 @@ namespace BoxRush.Classes.MenuScreens
         {
             // Handle Mouse events
             MouseState mState = Mouse.GetState();
-            // location is computed but the touch handlers receive the raw, unscaled coordinates.
-            Vector2 location = new Vector2(mState.X * scale, mState.Y * scale);
-
             // Button states form a cycle Normal, Pressed, Hold, Released, Normal, so a touch start
             // fires once per press and moves fire only while held.
             if (mState.LeftButton == ButtonState.Pressed && _prevButtonState == eButtonState.Pressed)

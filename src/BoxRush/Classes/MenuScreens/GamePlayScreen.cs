@@ -16,7 +16,6 @@ namespace BoxRush.Classes.MenuScreens
 {
     class GamePlayScreen : GameScreen
     {
-        float scale = 1f;
         public InGameMenuScreen INGAMEMENUSCREEN { get { return _refInGameMenuScreen; } set { _refInGameMenuScreen = value; } }
         InGameMenuScreen _refInGameMenuScreen;
 
@@ -742,13 +741,6 @@ namespace BoxRush.Classes.MenuScreens
             }
         }
 
-        public double CalculateDistance(Vector2 location1, Vector2 location2)
-        {
-            double width = location2.X - location1.X;
-            double height = location2.Y - location1.Y;
-            double finalSize = Math.Sqrt(width * width + height * height);
-            return finalSize;
-        }
         public float ccpAngle(Vector2 point1, Vector2 point2)
         {
             float y1 = point2.Y - point1.Y;
